@@ -2271,7 +2271,7 @@ public class Player : MonoBehaviourPunCallbacks
 
     void AI_ChasingPlayer()
     {
-        if (GameEngine.mode == GameEngine.GameMode.PVE)
+        if (GameEngine.mode == GameEngine.GameMode.Solo)
         {
             if (GameEngine.engine.bGameStart)
             {
