@@ -1,0 +1,8 @@
+// Stand-in for NGUI's UI2DSprite: a widget that shows a Unity Sprite. Holds the sprite; nothing is
+// drawn.
+using UnityEngine;
+
+public class UI2DSprite : UIWidget
+{
+    public Sprite sprite2D;
+}

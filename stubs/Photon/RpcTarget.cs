@@ -1,0 +1,14 @@
+// Stand-in for Photon.Pun.RpcTarget (PUN 2): who runs an RPC.
+namespace Photon.Pun
+{
+    public enum RpcTarget
+    {
+        All,
+        Others,
+        MasterClient,
+        AllBuffered,
+        OthersBuffered,
+        AllViaServer,
+        AllBufferedViaServer
+    }
+}
