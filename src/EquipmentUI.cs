@@ -4,6 +4,10 @@ using UnityEngine;
 public class EquipmentUI : MonoBehaviour {
 
 	public static EquipmentUI equip_ui;
+
+	// Item kinds, with the values of Global.ItemType (Attack, MagicAttack, Defence, Support).
+	public enum EquipSlot { AD, AP, Armor, Acc }
+
 	public int equip_type;
 
 	public bool bSelectUpgrade;

@@ -1,0 +1,453 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using UnityEngine;
+
+/// <summary>
+/// One offer of the item shop (PlayerData.ShopList), five cards a purchase. bSkill offers skill
+/// cards: type is then the champion and index the skill; otherwise type is the item type and
+/// index the item. Global draws the offers.
+/// </summary>
+[Serializable]
+public class ShopItem
+{
+    public bool bSkill;
+    public int type;
+    public int index;
+    public int price;
+    public bool bSoldout;
+}
+
+/// <summary>
+/// The player's save (Global.pData): goods, champions, ratings, box slots, the item shop, owned
+/// items and one-time rewards. Save and Load keep it as JSON in PlayerData.json under
+/// Application.persistentDataPath; SaveCloud and LoadFromCloud send the same text through
+/// Global.gpgs. Timers (remainTime, refreshShopList, rpCooltime) are TimeSpan ticks counted
+/// down by Global.
+/// </summary>
+[Serializable]
+public class PlayerData
+{
+    /// <summary>
+    /// One reward box slot of the lobby (one per RewardBox).
+    /// </summary>
+    [Serializable]
+    public class BoxSlot
+    {
+        public bool bEmpty = true;
+        public int tier;
+        public long remainTime;
+    }
+
+    const string fileName = "PlayerData.json";
+
+    public int ip;
+    public int rp;
+
+    public List<ChampionInfo> Champs = new List<ChampionInfo>();
+    public int selected_champ;
+
+    //다음 AI 상대
+    public Champion AI;
+
+    public int ai_rating;
+    public int ai_rating_prev;
+    public int ai_win;
+    public int ai_lose;
+    public int ai_winningstreak;
+
+    public int pvp_rating;
+    public int pvp_rating_prev;
+    public int pvp_win;
+    public int pvp_lose;
+    public int pvp_winningstreak;
+    public int pvp_tier;
+    public int pvp_key;
+
+    public BoxSlot[] boxSlot = new BoxSlot[4];
+
+    public ShopItem[] ShopList = new ShopItem[4];
+    public long refreshShopList;
+
+    public long rpCooltime;
+
+    public Item[] Items_AD;
+    public Item[] Items_AP;
+    public Item[] Items_Armors;
+    public Item[] Items_Acc;
+
+    public bool[] RecommendGame = new bool[4];
+    public bool shareEvent;
+
+    /// <summary>
+    /// Wait of a reward box by tier 0 to 5: 15 minutes, 1, 3, 6, 8 and 12 hours.
+    /// </summary>
+    static readonly long[] boxWait =
+    {
+        TimeSpan.FromMinutes(15).Ticks,
+        TimeSpan.FromHours(1).Ticks,
+        TimeSpan.FromHours(3).Ticks,
+        TimeSpan.FromHours(6).Ticks,
+        TimeSpan.FromHours(8).Ticks,
+        TimeSpan.FromHours(12).Ticks
+    };
+
+    static readonly JsonSerializerOptions jsonOptions = new JsonSerializerOptions { IncludeFields = true };
+
+    #region 재화
+    public void GetIP(int amount)
+    {
+        ip += amount;
+        ShowGoods();
+    }
+
+    public void UseIP(int amount)
+    {
+        ip -= amount;
+        ShowGoods();
+    }
+
+    public void GetRP(int amount)
+    {
+        rp += amount;
+        ShowGoods();
+    }
+
+    //로비의 재화 표시 갱신
+    void ShowGoods()
+    {
+        if (Global.current_scene == Global.CurrentScene.Main && UIManager.uiManager != null)
+            UIManager.uiManager.CheckGoods();
+    }
+    #endregion
+
+    #region 챔피언
+    public ChampionInfo GetMySelectedChampion(int index)
+    {
+        for (int i = 0; i < Champs.Count; i++)
+        {
+            if (Champs[i].index == index)
+                return Champs[i];
+        }
+        return null;
+    }
+
+    public bool CheckOwnChampion(int index)
+    {
+        return GetMySelectedChampion(index) != null;
+    }
+    #endregion
+
+    #region 보상 상자
+    public bool CheckEmptyBox()
+    {
+        for (int i = 0; i < boxSlot.Length; i++)
+        {
+            if (boxSlot[i].bEmpty)
+                return true;
+        }
+        return false;
+    }
+
+    //첫 번째 빈 슬롯에 상자 넣기
+    public void PlaceBox(int tier)
+    {
+        if (tier < 0)
+            tier = 0;
+        if (tier >= boxWait.Length)
+            tier = boxWait.Length - 1;
+
+        for (int i = 0; i < boxSlot.Length; i++)
+        {
+            if (boxSlot[i].bEmpty)
+            {
+                boxSlot[i].bEmpty = false;
+                boxSlot[i].tier = tier;
+                boxSlot[i].remainTime = boxWait[tier];
+                return;
+            }
+        }
+    }
+    #endregion
+
+    #region 저장, 불러오기
+    static string SavePath()
+    {
+        return Path.Combine(Application.persistentDataPath, fileName);
+    }
+
+    //로컬 저장
+    public static void Save()
+    {
+        if (Global.pData == null)
+            return;
+
+        try
+        {
+            Directory.CreateDirectory(Application.persistentDataPath);
+            string path = SavePath();
+            string temp = path + ".tmp";
+            // Written beside the save first, so a failed write never leaves half a save.
+            File.WriteAllText(temp, ToJson(Global.pData));
+            File.Move(temp, path, true);
+        }
+        catch (Exception e)
+        {
+            Debug.LogError("PlayerData.Save failed: " + e.Message);
+        }
+    }
+
+    //로컬 불러오기, 없으면 새로 시작
+    public static PlayerData Load()
+    {
+        string path = SavePath();
+        if (File.Exists(path))
+        {
+            try
+            {
+                PlayerData data = FromJson(File.ReadAllText(path));
+                if (data != null)
+                    return data;
+            }
+            catch (Exception e)
+            {
+                Debug.LogWarning("PlayerData.Load: the save could not be read, a new one is made. " + e.Message);
+            }
+        }
+
+        return NewSave();
+    }
+
+    //클라우드 저장
+    public static void SaveCloud()
+    {
+        Save();
+
+        if (!Global.gpgs.isAuthenticated)
+        {
+            // SaveToCloud then only starts a sign-in and never answers, so the wait ends here.
+            Global.SetNoticeAlarm(Global.Strings[31].text);
+            UIManager.uiManager.Loading.SetActive(false);
+        }
+
+        Global.gpgs.SaveToCloud(ToJson(Global.pData));
+    }
+
+    //클라우드 불러오기
+    public static void LoadFromCloud()
+    {
+        if (!Global.gpgs.isAuthenticated || Global.gpgs.isProcessing)
+        {
+            // LoadFromCloud then only starts a sign-in and never calls back.
+            Global.SetNoticeAlarm(Global.Strings[36].text);
+            UIManager.uiManager.Loading.SetActive(false);
+        }
+
+        Global.gpgs.LoadFromCloud(OnCloudLoaded);
+    }
+
+    /// <summary>
+    /// The cloud text replaces the save, is stored locally and the restart popup asks to reload
+    /// the game (UIManager.ReloadGame) so that every scene starts from it.
+    /// </summary>
+    static void OnCloudLoaded(string data)
+    {
+        // GPGS has already shown the notice when the cloud held nothing.
+        if (string.IsNullOrEmpty(data))
+        {
+            UIManager.uiManager.Loading.SetActive(false);
+            return;
+        }
+
+        PlayerData loaded = null;
+        try
+        {
+            loaded = FromJson(data);
+        }
+        catch (Exception e)
+        {
+            Debug.LogWarning("PlayerData.LoadFromCloud: the cloud save could not be read. " + e.Message);
+        }
+
+        UIManager.uiManager.Loading.SetActive(false);
+
+        if (loaded == null)
+        {
+            Global.SetNoticeAlarm(Global.Strings[36].text);
+            return;
+        }
+
+        Global.pData = loaded;
+        Save();
+        Global.OpenUI(UIManager.uiManager.Popup_LoadRestart);
+    }
+
+    static string ToJson(PlayerData data)
+    {
+        return JsonSerializer.Serialize(data, jsonOptions);
+    }
+
+    static PlayerData FromJson(string json)
+    {
+        PlayerData data = JsonSerializer.Deserialize<PlayerData>(json, jsonOptions);
+        if (data != null)
+            data.Repair();
+        return data;
+    }
+
+    /// <summary>
+    /// A new player: Ezreal, 5000 IP, 5 PvP keys, rating 1000, the starter items Long Sword and
+    /// Boots of Speed unlocked, and a wooden chest ready to open.
+    /// </summary>
+    static PlayerData NewSave()
+    {
+        PlayerData data = new PlayerData();
+        data.ip = 5000;
+        data.rp = 0;
+
+        data.Champs.Add(new ChampionInfo(0));
+        data.selected_champ = 0;
+
+        data.ai_rating = 1000;
+        data.ai_rating_prev = 1000;
+        data.pvp_rating = 1000;
+        data.pvp_rating_prev = 1000;
+        data.pvp_key = 5;
+
+        data.Repair();
+
+        data.Items_AD[0].level = 1;
+        data.Items_Acc[0].level = 1;
+        data.boxSlot[0].bEmpty = false;
+        data.boxSlot[0].tier = 0;
+        data.boxSlot[0].remainTime = 0;
+
+        data.SyncItemLevels();
+
+        return data;
+    }
+
+    /// <summary>
+    /// Brings a read save in line with the data files: one owned Item per item, four box slots
+    /// and shop offers, an owned selected champion, and equip slots that are the owned Items
+    /// again (the JSON holds copies). Global makes the AI opponent and the shop list when the
+    /// save has none.
+    /// </summary>
+    void Repair()
+    {
+        Items_AD = FitItems(Items_AD, 0);
+        Items_AP = FitItems(Items_AP, 1);
+        Items_Armors = FitItems(Items_Armors, 2);
+        Items_Acc = FitItems(Items_Acc, 3);
+
+        if (boxSlot == null || boxSlot.Length != 4)
+            Array.Resize(ref boxSlot, 4);
+        for (int i = 0; i < boxSlot.Length; i++)
+        {
+            if (boxSlot[i] == null)
+                boxSlot[i] = new BoxSlot();
+        }
+
+        if (RecommendGame == null || RecommendGame.Length != 4)
+            Array.Resize(ref RecommendGame, 4);
+
+        if (Champs == null)
+            Champs = new List<ChampionInfo>();
+        Champs.RemoveAll(c => c == null);
+        if (Champs.Count == 0)
+            Champs.Add(new ChampionInfo(0));
+        if (!CheckOwnChampion(selected_champ))
+            selected_champ = Champs[0].index;
+
+        for (int c = 0; c < Champs.Count; c++)
+        {
+            ChampionInfo champ = Champs[c];
+            if (champ.equip == null || champ.equip.Length != 6)
+                Array.Resize(ref champ.equip, 6);
+            if (champ.skill_levels == null || champ.skill_levels.Length != 4)
+                champ.skill_levels = new int[] { 1, 1, 1, 1 };
+            if (champ.skill_Cards == null || champ.skill_Cards.Length != 4)
+                Array.Resize(ref champ.skill_Cards, 4);
+
+            for (int i = 0; i < champ.equip.Length; i++)
+            {
+                Item slot = champ.equip[i];
+                Item[] owned = slot == null ? null : GetItemList(slot.type);
+                if (owned != null && slot.index >= 0 && slot.index < owned.Length)
+                    champ.equip[i] = owned[slot.index];
+                else
+                    champ.equip[i] = new Item();
+            }
+        }
+
+        // An offer the data files do not have is dropped; Global draws a new list at start when
+        // an entry is missing or the timer is over.
+        if (ShopList == null || ShopList.Length != 4)
+            Array.Resize(ref ShopList, 4);
+        for (int i = 0; i < ShopList.Length; i++)
+        {
+            ShopItem offer = ShopList[i];
+            if (offer == null)
+                continue;
+            bool valid = offer.bSkill
+                ? offer.type >= 0 && offer.type < Global.Skill_Data.Count && offer.index >= 0 && offer.index < 4
+                : offer.type >= 0 && offer.type < Global.Item_Data.Count && offer.index >= 0 && offer.index < Global.Item_Data[offer.type].Count;
+            if (!valid)
+            {
+                ShopList[i] = null;
+                refreshShopList = 0;
+            }
+        }
+
+        SyncItemLevels();
+    }
+
+    static Item[] FitItems(Item[] items, int type)
+    {
+        int count = Global.Item_Data[type].Count;
+        if (items == null)
+            items = new Item[0];
+        if (items.Length != count)
+            Array.Resize(ref items, count);
+
+        for (int i = 0; i < items.Length; i++)
+        {
+            if (items[i] == null)
+                items[i] = new Item();
+            items[i].type = type;
+            items[i].index = i;
+        }
+        return items;
+    }
+
+    Item[] GetItemList(int type)
+    {
+        switch (type)
+        {
+            case 0:
+                return Items_AD;
+            case 1:
+                return Items_AP;
+            case 2:
+                return Items_Armors;
+            case 3:
+                return Items_Acc;
+        }
+        return null;
+    }
+
+    /// <summary>
+    /// The item lists show ItemData.level, so the data rows take the owned levels.
+    /// </summary>
+    void SyncItemLevels()
+    {
+        for (int t = 0; t < Global.Item_Data.Count; t++)
+        {
+            Item[] owned = GetItemList(t);
+            for (int i = 0; i < Global.Item_Data[t].Count && i < owned.Length; i++)
+                Global.Item_Data[t][i].level = owned[i].level;
+        }
+    }
+    #endregion
+}
