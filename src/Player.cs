@@ -1418,8 +1418,10 @@ public class Player : MonoBehaviourPunCallbacks
         {
             if (!GameEngine.engine.player_network[Player_Index].IsMine)
             {
+                PVP_Move();
                 return;
             }
+            SendPosition();
         }
 
         if (anim == null)
@@ -2910,6 +2912,211 @@ public class Player : MonoBehaviourPunCallbacks
                 }
                 break;
         }
+    }
+
+    // The owner sends its position when it has changed; the other side's copy walks to it in PVP_Move.
+    void SendPosition()
+    {
+        if (pvp_pos_x != transform.position.x || pvp_pos_y != transform.position.y)
+        {
+            pvp_pos_x = transform.position.x;
+            pvp_pos_y = transform.position.y;
+            GameEngine.engine.player_network[Player_Index].RPC("SendPos", RpcTarget.Others, Player_Index, pvp_pos_x, pvp_pos_y);
+        }
+    }
+
+    [PunRPC]
+    public void SendPos(int playerIndex, float x, float y)
+    {
+        GameEngine.Players[playerIndex].pvp_pos_x = x;
+        GameEngine.Players[playerIndex].pvp_pos_y = y;
+    }
+
+    [PunRPC]
+    public void SendSkill(int playerIndex, int skill, Vector2 dir, bool crit, bool copy, Vector3 startPos)
+    {
+        Player p = GameEngine.Players[playerIndex];
+
+        switch (p.C_Type)
+        {
+            case CharacterType.Ezreal:
+                switch (skill)
+                {
+                    case 0:
+                        p.GetComponent<Ezreal>().Q(dir, crit, startPos);
+                        break;
+
+                    case 1:
+                        p.GetComponent<Ezreal>().W(dir, crit, startPos);
+                        break;
+
+                    case 2:
+                        p.GetComponent<Ezreal>().E(true);
+                        break;
+
+                    case 3:
+                        p.GetComponent<Ezreal>().R(dir, crit, startPos);
+                        break;
+                }
+                break;
+
+            case CharacterType.Leblanc:
+                switch (skill)
+                {
+                    case 0:
+                        p.GetComponent<Leblanc>().Q(dir, crit, startPos, copy);
+                        break;
+
+                    case 1:
+                        p.GetComponent<Leblanc>().W(dir, crit, startPos, copy);
+                        break;
+
+                    case 2:
+                        if (copy)
+                        {
+                            p.GetComponent<Leblanc>().E(true, true);
+                        }
+                        else
+                        {
+                            p.GetComponent<Leblanc>().E(true);
+                        }
+                        break;
+                }
+                break;
+
+            case CharacterType.Lucian:
+                switch (skill)
+                {
+                    case 0:
+                        p.GetComponent<Lucian>().Q(dir, crit, startPos);
+                        break;
+
+                    case 1:
+                        p.GetComponent<Lucian>().W(dir, crit, startPos);
+                        break;
+
+                    case 2:
+                        p.GetComponent<Lucian>().E(true, dir, crit);
+                        break;
+
+                    case 3:
+                        p.GetComponent<Lucian>().R(dir, crit, startPos);
+                        break;
+
+                    case 4:
+                        p.GetComponent<Lucian>().Net_PassiveAttack(dir, crit, startPos);
+                        break;
+
+                    case 5:
+                        p.GetComponent<Lucian>().Net_UltimateShhot(dir, startPos);
+                        break;
+                }
+                break;
+
+            case CharacterType.Kennen:
+                switch (skill)
+                {
+                    case 0:
+                        p.GetComponent<Kennen>().Q(dir, crit, startPos);
+                        break;
+
+                    case 1:
+                        p.GetComponent<Kennen>().W(true);
+                        break;
+
+                    case 2:
+                        p.GetComponent<Kennen>().E(true);
+                        break;
+
+                    case 3:
+                        p.GetComponent<Kennen>().R(true);
+                        break;
+                }
+                break;
+        }
+    }
+
+    // WaitPlayer: the other side's view (its champion, or the master's creature).
+    [PunRPC]
+    public void SendMyInfo(int viewID, bool isCreature)
+    {
+        // The view this RPC came through is the one whose viewID the sender passed.
+        PhotonView view = GetComponent<PhotonView>();
+
+        if (isCreature)
+        {
+            GameEngine.engine.Creature = view.GetComponent<Creatures>();
+        }
+        else
+        {
+            // Until its first position arrives, the copy stays where it was spawned.
+            view.GetComponent<Player>().pvp_pos_x = view.transform.position.x;
+            view.GetComponent<Player>().pvp_pos_y = view.transform.position.y;
+
+            if (PhotonNetwork.IsMasterClient)
+            {
+                GameEngine.engine.player_network[1] = view;
+            }
+            else
+            {
+                GameEngine.engine.player_network[0] = view;
+            }
+        }
+    }
+
+    // The master's HP figures; index 2 is the creature.
+    [PunRPC]
+    public void SendHP(int index, int hp, int maxHP, int basicShield, int spellShield)
+    {
+        Player p;
+        if (index == 2)
+        {
+            p = GameEngine.engine.Creature.GetComponent<Player>();
+        }
+        else
+        {
+            p = GameEngine.Players[index];
+        }
+
+        p.CurrentHP = hp;
+        p.MaxHP = maxHP;
+        p.nBasicShield_Current = basicShield;
+        p.nSpell_Shield_Current = spellShield;
+        p.CheckHP(true);
+    }
+
+    // The ready effect of a charged item: 0 Statikk, 1 the AP charge item, 2 Dead Man.
+    [PunRPC]
+    public void ChargingItem(int playerIndex, int kind, int item)
+    {
+        Player p = GameEngine.Players[playerIndex];
+
+        switch (kind)
+        {
+            case 0:
+                SoundManager.PlaySound(Global.SFX, 54);
+                for (int i = 0; i < p.Stattik_ReadyEffect.Length; i++)
+                {
+                    p.Stattik_ReadyEffect[i].SetActive(true);
+                }
+                break;
+
+            case 2:
+                p.Deadman_Effect.SetActive(true);
+                break;
+        }
+    }
+
+    [PunRPC]
+    public void Stun(int playerIndex, float time)
+    {
+        GameEngine.Players[playerIndex].Stuned(time, true);
+    }
+
+    [PunRPC]
+    public void Root(int playerIndex, float time)
+    {
+        GameEngine.Players[playerIndex].Rooted(time, true);
     }
 
     public void LeblancSigil(float time, bool bCopy)
