@@ -200,14 +200,14 @@ public class GameEngine : MonoBehaviour
                 case GameMode.Solo:
                     // In Solo a timeout is always a loss for the human player, whatever the HP
                     // totals.
-                    if (limitTime < 0)
+                    if (limitTime <= 0)
                     {
                         Players[0].CurrentHP = 0;
                         Players[0].CheckHP(false);
                     }
                     break;
                 case GameMode.PVP:
-                    if (limitTime < 0)
+                    if (limitTime <= 0)
                     {
                         // On timeout the side with the higher share of max HP wins, compared as
                         // ratios rather than raw HP so champions with different max HP are judged
