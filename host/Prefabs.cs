@@ -29,7 +29,9 @@ public static class Prefabs
         Bullet<Ezreal_E>("Ezreal_E", 0.5f);
         Bullet<Ezreal_R>("Ezreal_R", 1.5f);
         Bullet<Lucian_Passive>("Lucian_Passive", 0.5f);
-        Bullet<Lucian_Q>("Lucian_Q", 0.8f);
+        // Lucian's Q is a beam from the aim arrow across the field (the champions stand 13 apart):
+        // one circle along it.
+        Bullet<Lucian_Q>("Lucian_Q", 7f).GetComponent<CircleCollider2D>().offset = new Vector2(0, 7f);
         Bullet<Lucian_R>("Lucian_R", 0.5f);
         Bullet<Kennen_Q>("Kennen_Q", 0.5f);
         Bullet<Leblanc_Q>("Leblanc_Q", 0.5f);

@@ -1024,6 +1024,11 @@ public class Player : MonoBehaviourPunCallbacks
                     }
                 }
             }
+            else
+            {
+                // Only a spell shield was up: what it did not take goes to HP.
+                CurrentHP -= hp_dmg;
+            }
 
             // Rebuilds the summed shield totals from the separate pools after spending them.
             StatSetting();
