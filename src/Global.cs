@@ -120,14 +120,8 @@ public class Global : MonoBehaviour
         DontDestroyOnLoad(gameObject);
 
         SFX = GetComponent<AudioSource>();
-        if (SFX == null)
-            SFX = gameObject.AddComponent<AudioSource>();
         ads = GetComponent<Ads>();
-        if (ads == null)
-            ads = gameObject.AddComponent<Ads>();
         gpgs = GetComponent<GPGS>();
-        if (gpgs == null)
-            gpgs = gameObject.AddComponent<GPGS>();
 
         Characters = new GameObject[]
         {

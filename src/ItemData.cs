@@ -44,17 +44,7 @@ public class ItemData
     /// </summary>
     Item MyItem()
     {
-        switch (type)
-        {
-            case 0:
-                return Global.pData.Items_AD[index];
-            case 1:
-                return Global.pData.Items_AP[index];
-            case 2:
-                return Global.pData.Items_Armors[index];
-            default:
-                return Global.pData.Items_Acc[index];
-        }
+        return Global.GetMyItemListInfo(type)[index];
     }
 
     //다음 레벨에 필요한 카드 수

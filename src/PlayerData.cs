@@ -183,19 +183,7 @@ public class PlayerData
         if (Global.pData == null)
             return;
 
-        try
-        {
-            Directory.CreateDirectory(Application.persistentDataPath);
-            string path = SavePath();
-            string temp = path + ".tmp";
-            // Written beside the save first, so a failed write never leaves half a save.
-            File.WriteAllText(temp, ToJson(Global.pData));
-            File.Move(temp, path, true);
-        }
-        catch (Exception e)
-        {
-            Debug.LogError("PlayerData.Save failed: " + e.Message);
-        }
+        File.WriteAllText(SavePath(), ToJson(Global.pData));
     }
 
     //로컬 불러오기, 없으면 새로 시작
@@ -203,18 +191,7 @@ public class PlayerData
     {
         string path = SavePath();
         if (File.Exists(path))
-        {
-            try
-            {
-                PlayerData data = FromJson(File.ReadAllText(path));
-                if (data != null)
-                    return data;
-            }
-            catch (Exception e)
-            {
-                Debug.LogWarning("PlayerData.Load: the save could not be read, a new one is made. " + e.Message);
-            }
-        }
+            return FromJson(File.ReadAllText(path));
 
         return NewSave();
     }
@@ -253,32 +230,13 @@ public class PlayerData
     /// </summary>
     static void OnCloudLoaded(string data)
     {
-        // GPGS has already shown the notice when the cloud held nothing.
-        if (string.IsNullOrEmpty(data))
-        {
-            UIManager.uiManager.Loading.SetActive(false);
-            return;
-        }
-
-        PlayerData loaded = null;
-        try
-        {
-            loaded = FromJson(data);
-        }
-        catch (Exception e)
-        {
-            Debug.LogWarning("PlayerData.LoadFromCloud: the cloud save could not be read. " + e.Message);
-        }
-
         UIManager.uiManager.Loading.SetActive(false);
 
-        if (loaded == null)
-        {
-            Global.SetNoticeAlarm(Global.Strings[36].text);
+        // GPGS has already shown the notice when the cloud held nothing.
+        if (string.IsNullOrEmpty(data))
             return;
-        }
 
-        Global.pData = loaded;
+        Global.pData = FromJson(data);
         Save();
         Global.OpenUI(UIManager.uiManager.Popup_LoadRestart);
     }
@@ -291,8 +249,7 @@ public class PlayerData
     static PlayerData FromJson(string json)
     {
         PlayerData data = JsonSerializer.Deserialize<PlayerData>(json, jsonOptions);
-        if (data != null)
-            data.Repair();
+        data.Repair();
         return data;
     }
 
@@ -315,7 +272,12 @@ public class PlayerData
         data.pvp_rating_prev = 1000;
         data.pvp_key = 5;
 
-        data.Repair();
+        data.Items_AD = NewItems(0);
+        data.Items_AP = NewItems(1);
+        data.Items_Armors = NewItems(2);
+        data.Items_Acc = NewItems(3);
+        for (int i = 0; i < data.boxSlot.Length; i++)
+            data.boxSlot[i] = new BoxSlot();
 
         data.Items_AD[0].level = 1;
         data.Items_Acc[0].level = 1;
@@ -329,92 +291,30 @@ public class PlayerData
     }
 
     /// <summary>
-    /// Brings a read save in line with the data files: one owned Item per item, four box slots
-    /// and shop offers, an owned selected champion, and equip slots that are the owned Items
-    /// again (the JSON holds copies). Global makes the AI opponent and the shop list when the
-    /// save has none.
+    /// A read save's equip slots are its owned Items again (the JSON holds copies).
     /// </summary>
     void Repair()
     {
-        Items_AD = FitItems(Items_AD, 0);
-        Items_AP = FitItems(Items_AP, 1);
-        Items_Armors = FitItems(Items_Armors, 2);
-        Items_Acc = FitItems(Items_Acc, 3);
-
-        if (boxSlot == null || boxSlot.Length != 4)
-            Array.Resize(ref boxSlot, 4);
-        for (int i = 0; i < boxSlot.Length; i++)
-        {
-            if (boxSlot[i] == null)
-                boxSlot[i] = new BoxSlot();
-        }
-
-        if (RecommendGame == null || RecommendGame.Length != 4)
-            Array.Resize(ref RecommendGame, 4);
-
-        if (Champs == null)
-            Champs = new List<ChampionInfo>();
-        Champs.RemoveAll(c => c == null);
-        if (Champs.Count == 0)
-            Champs.Add(new ChampionInfo(0));
-        if (!CheckOwnChampion(selected_champ))
-            selected_champ = Champs[0].index;
-
         for (int c = 0; c < Champs.Count; c++)
         {
-            ChampionInfo champ = Champs[c];
-            if (champ.equip == null || champ.equip.Length != 6)
-                Array.Resize(ref champ.equip, 6);
-            if (champ.skill_levels == null || champ.skill_levels.Length != 4)
-                champ.skill_levels = new int[] { 1, 1, 1, 1 };
-            if (champ.skill_Cards == null || champ.skill_Cards.Length != 4)
-                Array.Resize(ref champ.skill_Cards, 4);
-
-            for (int i = 0; i < champ.equip.Length; i++)
+            Item[] equip = Champs[c].equip;
+            for (int i = 0; i < equip.Length; i++)
             {
-                Item slot = champ.equip[i];
-                Item[] owned = slot == null ? null : GetItemList(slot.type);
-                if (owned != null && slot.index >= 0 && slot.index < owned.Length)
-                    champ.equip[i] = owned[slot.index];
-                else
-                    champ.equip[i] = new Item();
-            }
-        }
-
-        // An offer the data files do not have is dropped; Global draws a new list at start when
-        // an entry is missing or the timer is over.
-        if (ShopList == null || ShopList.Length != 4)
-            Array.Resize(ref ShopList, 4);
-        for (int i = 0; i < ShopList.Length; i++)
-        {
-            ShopItem offer = ShopList[i];
-            if (offer == null)
-                continue;
-            bool valid = offer.bSkill
-                ? offer.type >= 0 && offer.type < Global.Skill_Data.Count && offer.index >= 0 && offer.index < 4
-                : offer.type >= 0 && offer.type < Global.Item_Data.Count && offer.index >= 0 && offer.index < Global.Item_Data[offer.type].Count;
-            if (!valid)
-            {
-                ShopList[i] = null;
-                refreshShopList = 0;
+                if (equip[i].index != 999)
+                    equip[i] = GetItemList(equip[i].type)[equip[i].index];
             }
         }
 
         SyncItemLevels();
     }
 
-    static Item[] FitItems(Item[] items, int type)
+    //아이템 종류마다 하나씩, 잠긴 상태(레벨 0)
+    static Item[] NewItems(int type)
     {
-        int count = Global.Item_Data[type].Count;
-        if (items == null)
-            items = new Item[0];
-        if (items.Length != count)
-            Array.Resize(ref items, count);
-
+        Item[] items = new Item[Global.Item_Data[type].Count];
         for (int i = 0; i < items.Length; i++)
         {
-            if (items[i] == null)
-                items[i] = new Item();
+            items[i] = new Item();
             items[i].type = type;
             items[i].index = i;
         }
