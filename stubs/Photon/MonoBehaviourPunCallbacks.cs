@@ -9,12 +9,6 @@ namespace Photon.Pun
     {
         internal static readonly List<MonoBehaviourPunCallbacks> targets = new List<MonoBehaviourPunCallbacks>();
 
-        /// <summary>The PhotonView on this object.</summary>
-        public PhotonView photonView
-        {
-            get { return GetComponent<PhotonView>(); }
-        }
-
         public virtual void OnEnable()
         {
             if (!targets.Contains(this))

@@ -8,6 +8,5 @@ namespace Photon.Realtime
 
         public string Name { get; internal set; }
         public byte MaxPlayers { get; internal set; }
-        public int PlayerCount { get { return Pun.PhotonNetwork.PlayerList.Length; } }
     }
 }

@@ -21,12 +21,8 @@ namespace UnityEngine
             set { if (value < 0f) throw new ArgumentException("Time.timeScale must be >= 0"); scale = value; }
         }
         public static float deltaTime { get { return EngineHost.StepSeconds * scale; } }
-        public static float fixedDeltaTime { get { return EngineHost.StepSeconds; } }
         public static float unscaledDeltaTime { get { return EngineHost.StepSeconds; } }
         public static float time { get { return (float)timeD; } }
-        public static float unscaledTime { get { return (float)unscaledD; } }
-        public static float realtimeSinceStartup { get { return (float)unscaledD; } }
-        public static int frameCount { get { return EngineHost.frame; } }
 
         internal static void Advance() { timeD += EngineHost.StepSeconds * (double)scale; unscaledD += EngineHost.StepSeconds; }
         internal static void Reset() { timeD = 0; unscaledD = 0; scale = 1f; }
@@ -375,7 +371,6 @@ namespace UnityEngine
 
         public MainModule main { get { return new MainModule(this); } }
         public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
         public void Play() { playing = true; }
         public void Stop() { playing = false; }
         public void Pause() { playing = false; }

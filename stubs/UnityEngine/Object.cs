@@ -59,15 +59,6 @@ namespace UnityEngine
             go.transform.root.gameObject.keep = true;
         }
 
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            foreach (GameObject go in EngineHost.AllObjects)
-            {
-                if (!go.activeInHierarchy) continue;
-                foreach (Component c in go.components) if (c is T && !c.destroyed) return (T)(Object)c;
-            }
-            return null;
-        }
     }
 
     public class Component : Object
@@ -88,7 +79,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
-        public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
     }
 
     public class Behaviour : Component
@@ -107,7 +97,6 @@ namespace UnityEngine
                 if (!ReferenceEquals(mb, null)) EngineHost.ReconcileOne(mb);
             }
         }
-        public bool isActiveAndEnabled { get { return enabledFlag && IsAlive && go.activeInHierarchy; } }
     }
 
     public sealed class GameObject : Object
@@ -190,16 +179,6 @@ namespace UnityEngine
             foreach (Component c in t.go.components) if (c is T) list.Add((T)(object)c);
             foreach (Transform child in t.children) Collect(child, includeInactive, list);
         }
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = tr; t != null; t = t.parentT)
-            {
-                T c = t.go.GetComponent<T>();
-                if (c != null) return c;
-            }
-            return default(T);
-        }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         /// <summary>Adds a component; on an active scene object its Awake and OnEnable run now.</summary>
         public Component AddComponent(Type type)
@@ -230,7 +209,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return lpos; } set { lpos = value; } }
         public Quaternion localRotation { get { return lrot; } set { lrot = value; } }
         public Vector3 localScale { get { return lscale; } set { lscale = value; } }
-        public Vector3 localEulerAngles { get { return lrot.eulerAngles; } set { lrot = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
