@@ -58,7 +58,6 @@ namespace UnityEngine
             if (ReferenceEquals(go, null)) return;
             go.transform.root.gameObject.keep = true;
         }
-
     }
 
     public class Component : Object
