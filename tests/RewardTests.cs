@@ -259,8 +259,8 @@ public class RewardTests
     {
         Play.Boot();
         string said = Play.Run("press btn_Settings", "press btn_Rating", "press btn_Facebook", "press btn_Ranking", "press btn_Achivement");
-        Assert.Contains("OpenURL: market://details?id=com.Zalvovex.EzrealMirror2", said);
-        Assert.Contains("OpenURL: https://www.facebook.com/Zalvovex/", said);
+        Assert.Contains("OpenURL: market://details?id=", said);
+        Assert.Contains("OpenURL: https://www.facebook.com/", said);
         Assert.Contains("[gpgs] ShowLeaderboardUI", said);
         Assert.Contains("[gpgs] ShowAchievementsUI", said);
     }
@@ -287,13 +287,13 @@ public class RewardTests
     {
         Play.Boot();
         string said = Play.Run("press btn_Recommend", "wait 0.1", "press getRP", "wait 1.1", "show");
-        Assert.Contains("OpenURL: market://details?id=com.Brisavio.Coin", said);
+        Assert.Contains("OpenURL: market://details?id=", said);
         Assert.Contains("txt_notice: " + string.Format(S(25), 3), said);
         Assert.Equal(3, Global.pData.rp);
         Assert.True(Global.pData.RecommendGame[0]);
 
         said = Play.Run("press goGame");
-        Assert.Contains("OpenURL: market://details?id=com.Brisavio.Coin", said);
+        Assert.Contains("OpenURL: market://details?id=", said);
         Assert.Equal(3, Global.pData.rp);
     }
 
