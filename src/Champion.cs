@@ -145,9 +145,8 @@ public class Champion
             ch.range = float.Parse(c[17], inv);
             ch.price = int.Parse(c[18]);
 
-            while (list.Count <= ch.index)
-                list.Add(null);
-            list[ch.index] = ch;
+            // Rows come in order of index.
+            list.Add(ch);
         }
 
         return list;

@@ -132,11 +132,6 @@ public class GetItemPanel : MonoBehaviour
             return;
         }
 
-        if (!bAD && !bShop && Global.pData.boxSlot[index].bEmpty)
-        {
-            return;
-        }
-
         if (bShop && !bAD)
         {
             if (Global.pData.rp < boxPrice[boxTier])
@@ -160,29 +155,14 @@ public class GetItemPanel : MonoBehaviour
         for (int i = 0; i < cardKinds[boxTier]; i++)
         {
             int type = Random.Range(0, 4);
-            Item[] items = null;
-            switch (type)
-            {
-                case 0:
-                    items = Global.pData.Items_AD;
-                    break;
-                case 1:
-                    items = Global.pData.Items_AP;
-                    break;
-                case 2:
-                    items = Global.pData.Items_Armors;
-                    break;
-                case 3:
-                    items = Global.pData.Items_Acc;
-                    break;
-            }
+            Item[] items = Global.GetMyItemListInfo(type);
             int item = Random.Range(0, items.Length);
             items[item].currentCard += cardAmount[boxTier];
             result.AppendLine(Global.Item_Data[type][item].name + " x" + cardAmount[boxTier]);
         }
 
         //스킬 카드 (보유 챔피언)
-        if (skillCards[boxTier] > 0 && Global.pData.Champs.Count > 0)
+        if (skillCards[boxTier] > 0)
         {
             ChampionInfo champ = Global.pData.Champs[Random.Range(0, Global.pData.Champs.Count)];
             int skill = Random.Range(0, 4);

@@ -157,8 +157,6 @@ public class Global : MonoBehaviour
         bNotify = PlayerPrefs.GetString("Notify", true.ToString()) == true.ToString();
         bFarmingMode = PlayerPrefs.GetString("Farming", false.ToString()) == true.ToString();
         Language = PlayerPrefs.GetInt("Language", 1);
-        if (Language != 0)
-            Language = 1;
 
         SFX.enabled = !bMute;
 
@@ -198,20 +196,11 @@ public class Global : MonoBehaviour
         SceneManager.LoadScene("MainScene");
     }
 
-    void OnDestroy()
-    {
-        if (global == this)
-            global = null;
-    }
-
     //================================================
     // timers
     //================================================
     void Update()
     {
-        if (pData == null)
-            return;
-
         // Timers are real time in ticks, so pausing a match (timeScale) does not stop them.
         long elapsed = (long)(Time.unscaledDeltaTime * TimeSpan.TicksPerSecond);
         bool bLobby = current_scene == CurrentScene.Main && UIManager.uiManager != null;
@@ -297,8 +286,6 @@ public class Global : MonoBehaviour
 
     static bool ShopListEmpty()
     {
-        if (pData.ShopList == null)
-            return true;
         for (int i = 0; i < pData.ShopList.Length; i++)
         {
             if (pData.ShopList[i] == null)
@@ -308,44 +295,35 @@ public class Global : MonoBehaviour
     }
 
     /// <summary>
-    /// A new shop list: four different offers of five cards each, an item of any type (tier 3
-    /// items are not sold) or, one time in four, a skill of an owned champion. The timer starts
-    /// again.
+    /// A new shop list: four different offers of five cards each, an item of any type or, one
+    /// time in four, an upgradable skill of an owned champion. The timer starts again.
     /// </summary>
     static void RefreshShopList()
     {
         for (int i = 0; i < pData.ShopList.Length; i++)
         {
-            if (pData.ShopList[i] == null)
-                pData.ShopList[i] = new ShopItem();
-
-            for (int tries = 0; tries < 20; tries++)
+            ShopItem offer = new ShopItem();
+            pData.ShopList[i] = offer;
+            do
             {
-                if (UnityEngine.Random.Range(0, 4) == 0 && pData.Champs.Count > 0)
+                if (UnityEngine.Random.Range(0, 4) == 0)
                 {
-                    pData.ShopList[i].bSkill = true;
-                    pData.ShopList[i].type = pData.Champs[UnityEngine.Random.Range(0, pData.Champs.Count)].index;
-                    pData.ShopList[i].index = UnityEngine.Random.Range(0, 4);
-                    pData.ShopList[i].price = 100;
-                    if (!Skill_Data[pData.ShopList[i].type][pData.ShopList[i].index].available_upgrade)
-                        continue;
+                    offer.bSkill = true;
+                    offer.type = pData.Champs[UnityEngine.Random.Range(0, pData.Champs.Count)].index;
+                    offer.index = UnityEngine.Random.Range(0, 4);
+                    offer.price = 100;
                 }
                 else
                 {
                     int type = UnityEngine.Random.Range(0, Item_Data.Count);
                     ItemData item = Item_Data[type][UnityEngine.Random.Range(0, Item_Data[type].Count)];
-                    if (item.tier == 3)
-                        continue;
-                    pData.ShopList[i].bSkill = false;
-                    pData.ShopList[i].type = item.type;
-                    pData.ShopList[i].index = item.index;
-                    pData.ShopList[i].price = 500 * (item.tier + 1);
+                    offer.bSkill = false;
+                    offer.type = item.type;
+                    offer.index = item.index;
+                    offer.price = 500 * (item.tier + 1);
                 }
-
-                if (!SameShopItem(i))
-                    break;
             }
-            pData.ShopList[i].bSoldout = false;
+            while ((offer.bSkill && !Skill_Data[offer.type][offer.index].available_upgrade) || SameShopItem(i));
         }
 
         pData.refreshShopList = ShopRefreshTime;
@@ -367,9 +345,6 @@ public class Global : MonoBehaviour
     //================================================
     void OnApplicationPause(bool pause)
     {
-        if (pData == null)
-            return;
-
         if (pause)
         {
             PlayerData.Save();
@@ -395,9 +370,6 @@ public class Global : MonoBehaviour
 
     void OnApplicationQuit()
     {
-        if (pData == null)
-            return;
-
         PlayerData.Save();
         SendBoxNotification();
     }
@@ -423,8 +395,7 @@ public class Global : MonoBehaviour
             return;
 
         int tier = pData.boxSlot[box].tier;
-        string title = (tier >= 0 && tier < BoxName.Count) ? BoxName[tier].text : Strings[57].text;
-        NotificationHelper.SendWithAppIcon(TimeSpan.FromTicks(pData.boxSlot[box].remainTime), title, Strings[16].text, Color.white, NotificationIcon.Bell);
+        NotificationHelper.SendWithAppIcon(TimeSpan.FromTicks(pData.boxSlot[box].remainTime), BoxName[tier].text, Strings[16].text, Color.white, NotificationIcon.Bell);
     }
 
     //================================================
@@ -481,20 +452,10 @@ public class Global : MonoBehaviour
     //================================================
     // notice, damage label
     //================================================
-    /// <summary>
-    /// Notices and damage labels go under the UI camera, as the HP bars do.
-    /// </summary>
-    static Transform UIParent()
-    {
-        Camera cam = UICamera.mainCamera;
-        return cam != null ? cam.transform : null;
-    }
-
     public static void SetNoticeAlarm(string text)
     {
-        GameObject notice = ObjectPool.UI_Pool(NoticeAlarm_Pool, NoticeAlarm_Prefab, UIParent());
-        if (notice == null)
-            return;
+        // Notices and damage labels go under the UI camera, as the HP bars do.
+        GameObject notice = ObjectPool.UI_Pool(NoticeAlarm_Pool, NoticeAlarm_Prefab, UICamera.mainCamera.transform);
 
         // Switched off first, so that a reused notice starts its tweens again.
         notice.SetActive(false);
@@ -509,9 +470,7 @@ public class Global : MonoBehaviour
     /// </summary>
     public static void ShowDamageLabel(int value, bool bCritical, bool bHeal, bool bMagicDamage, bool bTrueDamage, Vector3 position)
     {
-        GameObject label = ObjectPool.UI_Pool(DamageLabel_Pool, DamageLabel_Prefab, UIParent());
-        if (label == null)
-            return;
+        GameObject label = ObjectPool.UI_Pool(DamageLabel_Pool, DamageLabel_Prefab, UICamera.mainCamera.transform);
 
         // DamageLabel reads its flags in OnEnable, so they are set while it is off.
         label.SetActive(false);

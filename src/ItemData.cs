@@ -160,10 +160,8 @@ public class ItemData
             item.tenacity = float.Parse(c[21], inv);
             item.level = 0;
 
-            List<ItemData> typeList = list[item.type];
-            while (typeList.Count <= item.index)
-                typeList.Add(null);
-            typeList[item.index] = item;
+            // Rows come in order of index within each type.
+            list[item.type].Add(item);
         }
 
         return list;

@@ -147,17 +147,13 @@ public class Leblanc : Player
 	/// </summary>
 	public void Passive()
 	{
-		if (bIllusion || bIllusion_Active || bDead || MirrorPassive == null)
+		if (bIllusion || bIllusion_Active || bDead)
 		{
 			return;
 		}
 
 		bIllusion_Active = true;
-
-		if (this.gameObject.activeInHierarchy)
-		{
-			StartCoroutine(Mirror());
-		}
+		StartCoroutine(Mirror());
 	}
 
 	IEnumerator Mirror()

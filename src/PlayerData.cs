@@ -153,11 +153,6 @@ public class PlayerData
     //첫 번째 빈 슬롯에 상자 넣기
     public void PlaceBox(int tier)
     {
-        if (tier < 0)
-            tier = 0;
-        if (tier >= boxWait.Length)
-            tier = boxWait.Length - 1;
-
         for (int i = 0; i < boxSlot.Length; i++)
         {
             if (boxSlot[i].bEmpty)

@@ -55,11 +55,10 @@ public class Skill
             s.AttackType = int.Parse(c[11]);
             s.available_upgrade = bool.Parse(c[12]);
 
-            while (list.Count <= champion)
+            // Rows come in order: skills 0 to 3 of champion 0, then of champion 1, ...
+            if (index == 0)
                 list.Add(new List<Skill>());
-            while (list[champion].Count <= index)
-                list[champion].Add(null);
-            list[champion][index] = s;
+            list[champion].Add(s);
         }
 
         return list;

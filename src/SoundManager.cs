@@ -37,10 +37,6 @@ public class SoundManager
         if (Global.bMute)
             return;
 
-        // A disabled source or a number without a clip stays silent.
-        if (source == null || !source.enabled)
-            return;
-
         if (clips == null)
         {
             clips = new AudioClip[ClipCount];
@@ -49,9 +45,6 @@ public class SoundManager
                 clips[i] = AudioClip.Create("sfx_" + i, 1, 1, 44100, false);
             }
         }
-
-        if (clip < 0 || clip >= clips.Length)
-            return;
 
         source.PlayOneShot(clips[clip]);
     }

@@ -12,7 +12,8 @@ public class StringData
 
     /// <summary>
     /// name is one of Strings, ChampName, BoxName, SkillName, RecommendGame, RecommendDescript;
-    /// language 0 is Korean and 1 English. Numbers missing from the file give empty entries.
+    /// language 0 is Korean and 1 English. Numbers before the first line's (Strings starts at 1)
+    /// give empty entries.
     /// </summary>
     public static List<StringData> Load(string name, int language)
     {
@@ -29,7 +30,7 @@ public class StringData
                 empty.text = string.Empty;
                 list.Add(empty);
             }
-            list[index].text = rows[i].Length > 1 ? rows[i][1].Replace("\\n", "\n") : string.Empty;
+            list[index].text = rows[i][1].Replace("\\n", "\n");
         }
 
         return list;
@@ -42,14 +43,7 @@ public class StringData
     internal static List<string[]> ReadRows(string path)
     {
         List<string[]> rows = new List<string[]>();
-        TextAsset asset = Resources.Load<TextAsset>(path);
-        if (asset == null)
-        {
-            Debug.LogError("Data file not found: Resources/" + path + ".txt");
-            return rows;
-        }
-
-        string[] lines = asset.text.Split('\n');
+        string[] lines = Resources.Load<TextAsset>(path).text.Split('\n');
         for (int i = 1; i < lines.Length; i++)
         {
             string line = lines[i].TrimEnd('\r');

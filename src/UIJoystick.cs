@@ -23,8 +23,7 @@ public class UIJoystick : MonoBehaviour
 
         // Only Joysticks[0] listens to the keys, so in a Friend match the second player is not
         // moved by them too.
-        if (GameEngine.engine != null && GameEngine.engine.Joysticks != null && GameEngine.engine.Joysticks.Length > 0
-            && GameEngine.engine.Joysticks[0] != this)
+        if (GameEngine.engine.Joysticks[0] != this)
             return;
 
         float x = 0;
