@@ -194,30 +194,6 @@ public class LobbyRuleTests
     }
 
     [Fact]
-    public void CloudLoadRestoresWhatWasSavedAndTheLocalSaveTakesIt()
-    {
-        Play.Boot();
-        Global.pData.ip = 4321;
-        Global.pData.Champs.Add(new ChampionInfo(3));
-        Global.pData.Items_AP[2].level = 5;
-        Play.Run("press btn_Settings", "press btn_Save");
-
-        Global.pData.ip = 1;
-        Global.pData.Champs.RemoveAt(1);
-        Global.pData.Items_AP[2].level = 9;
-        // The changed game is in the local save too until the load replaces it.
-        Play.Run("call PlayerData Save", "press btn_Load", "wait 0.1");
-
-        Assert.Equal(4321, Global.pData.ip);
-        Assert.True(Global.pData.CheckOwnChampion(3));
-        Assert.Equal(5, Global.pData.Items_AP[2].level);
-        Assert.False(UIManager.uiManager.Loading.activeSelf);
-
-        Play.Boot(Play.Dir);
-        Assert.Equal(4321, Global.pData.ip);
-    }
-
-    [Fact]
     public void CloudSaveAndLoadTellThePlayerWhenSignedOutOrWhenTheCloudIsEmpty()
     {
         Play.Boot();

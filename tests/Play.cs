@@ -29,7 +29,8 @@ public static class Play
         });
     }
 
-    static string Capture(Action a)
+    /// <summary>Everything printed while a runs.</summary>
+    public static string Capture(Action a)
     {
         TextWriter old = Console.Out;
         StringWriter w = new StringWriter();

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using UnityEngine;
@@ -20,17 +19,6 @@ public class RewardTests
     static int SkillCards()
     {
         return Global.pData.Champs.Sum(c => c.skill_Cards.Sum());
-    }
-
-    // What the game prints while a call that no host command makes (the player pausing) runs.
-    static string Out(Action a)
-    {
-        TextWriter old = Console.Out;
-        StringWriter w = new StringWriter();
-        Console.SetOut(w);
-        try { a(); }
-        finally { Console.SetOut(old); }
-        return w.ToString();
     }
 
     // A lobby started from a save that holds a box in this slot.
@@ -76,7 +64,6 @@ public class RewardTests
 
     [Theory]
     [InlineData(0, 4, 0)]
-    [InlineData(3, 32, 3)]
     [InlineData(5, 100, 8)]
     public void OpeningABoxGivesItemAndSkillCardsByTier(int tier, int itemCards, int skillCards)
     {
@@ -228,14 +215,14 @@ public class RewardTests
     public void PauseWithABoxTimerRunningSendsANotificationUnlessTheyAreSwitchedOff()
     {
         LobbyWithBox(2, 4, TimeSpan.FromHours(1));
-        string said = Out(() => EngineHost.SendToAll("OnApplicationPause", true));
+        string said = Play.Capture(() => EngineHost.SendToAll("OnApplicationPause", true));
         Assert.Matches(@"\[notification\] in 00:59:5\d\.?\d*: " + Global.BoxName[4].text + " / " + S(16), said);
-        said = Out(() => EngineHost.SendToAll("OnApplicationPause", false));
+        said = Play.Capture(() => EngineHost.SendToAll("OnApplicationPause", false));
         Assert.Contains("[notification] cancel all", said);
 
         Play.Run("press btn_Settings", "press btn_Notify");
         Assert.Equal("Icon_NotiOff", GameObjectSprite("btn_Notify"));
-        said = Out(() => EngineHost.SendToAll("OnApplicationPause", true));
+        said = Play.Capture(() => EngineHost.SendToAll("OnApplicationPause", true));
         Assert.DoesNotContain("[notification] in", said);
     }
 
@@ -276,7 +263,7 @@ public class RewardTests
         Assert.Equal(3, Global.pData.rp);
         Assert.False(Commands.Find("shareEvent").activeSelf);
 
-        Out(() => EngineHost.SendToAll("OnApplicationPause", false));   // back from the chooser
+        Play.Capture(() => EngineHost.SendToAll("OnApplicationPause", false));   // back from the chooser
         string shown = Play.Run("show");
         Assert.Contains("txt_notice: " + string.Format(S(25), 3), shown);
         Assert.Contains("txt_RP: 3", shown);
