@@ -13,7 +13,7 @@ public static class Commands
     public static bool Run(string line, TextWriter o)
     {
         string[] w = line.Trim().Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-        if (w.Length == 0 || w[0].StartsWith("#"))
+        if (w.Length == 0)
             return true;
         try
         {
@@ -90,7 +90,7 @@ public static class Commands
     static void Key(string name, float seconds, TextWriter o)
     {
         KeyCode key;
-        if (!Enum.TryParse(name, false, out key) && !Enum.TryParse(name, true, out key))
+        if (!Enum.TryParse(name, out key))
         {
             o.WriteLine("no key named " + name);
             return;

@@ -122,11 +122,6 @@ namespace GooglePlayGames
                 get { return signedIn; }
             }
 
-            public string userName
-            {
-                get { return signedIn ? "Player" : ""; }
-            }
-
             public string id
             {
                 get { return signedIn ? "g0000000000" : ""; }

@@ -10,7 +10,6 @@ namespace GooglePlayGames.BasicApi.SavedGame
     public enum SavedGameRequestStatus
     {
         Success,
-        InternalError,
         AuthenticationError
     }
 
@@ -78,24 +77,9 @@ namespace GooglePlayGames.BasicApi.SavedGame
 
         public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
         {
-            FileSavedGame game = metadata as FileSavedGame;
-            if (game == null)
-            {
-                completedCallback(SavedGameRequestStatus.InternalError, null);
-                return;
-            }
-            byte[] data;
-            try
-            {
-                // A saved game that was never written reads as empty, as a new slot does.
-                data = File.Exists(game.path) ? File.ReadAllBytes(game.path) : new byte[0];
-            }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-            {
-                Console.WriteLine("[gpgs] read saved game " + game.filename + " failed: " + e.Message);
-                completedCallback(SavedGameRequestStatus.InternalError, null);
-                return;
-            }
+            FileSavedGame game = (FileSavedGame)metadata;
+            // A saved game that was never written reads as empty, as a new slot does.
+            byte[] data = File.Exists(game.path) ? File.ReadAllBytes(game.path) : new byte[0];
             Console.WriteLine("[gpgs] read saved game " + game.filename + " (" + data.Length + " bytes)");
             completedCallback(SavedGameRequestStatus.Success, data);
         }
@@ -103,25 +87,8 @@ namespace GooglePlayGames.BasicApi.SavedGame
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata,
             byte[] updatedBinaryData, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            FileSavedGame game = metadata as FileSavedGame;
-            if (game == null || updatedBinaryData == null)
-            {
-                callback(SavedGameRequestStatus.InternalError, metadata);
-                return;
-            }
-            try
-            {
-                string dir = Path.GetDirectoryName(game.path);
-                if (!string.IsNullOrEmpty(dir))
-                    Directory.CreateDirectory(dir);
-                File.WriteAllBytes(game.path, updatedBinaryData);
-            }
-            catch (Exception e) when (e is IOException || e is UnauthorizedAccessException)
-            {
-                Console.WriteLine("[gpgs] write saved game " + game.filename + " failed: " + e.Message);
-                callback(SavedGameRequestStatus.InternalError, metadata);
-                return;
-            }
+            FileSavedGame game = (FileSavedGame)metadata;
+            File.WriteAllBytes(game.path, updatedBinaryData);
             Console.WriteLine("[gpgs] write saved game " + game.filename + " (" + updatedBinaryData.Length + " bytes)");
             callback(SavedGameRequestStatus.Success, metadata);
         }

@@ -82,7 +82,6 @@ namespace Photon.Pun
             room = new Room
             {
                 Name = roomName,
-                MaxPlayers = roomOptions != null ? roomOptions.MaxPlayers : (byte)0,
                 masterActorNumber = localPlayer.actorNumber
             };
             Log("CreateRoom " + roomName);
@@ -162,7 +161,7 @@ namespace Photon.Pun
             return go;
         }
 
-        /// <summary>Forgets the connection, room, views and callback targets (for EngineHost.Reset).</summary>
+        /// <summary>Forgets the connection, room and callback targets (for EngineHost.Reset).</summary>
         internal static void Reset()
         {
             connected = false;
@@ -173,7 +172,6 @@ namespace Photon.Pun
             GameVersion = null;
             localPlayer.CustomProperties.Clear();
             MonoBehaviourPunCallbacks.targets.Clear();
-            PhotonView.ForgetAll();
         }
 
         static bool ReadyForRoom(string operation)

@@ -2,7 +2,6 @@
 // [PunRPC] method on this client for the targets that include it; nothing reaches other clients,
 // since there are none in one process.
 using System;
-using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using UnityEngine;
@@ -11,8 +10,6 @@ namespace Photon.Pun
 {
     public class PhotonView : MonoBehaviour
     {
-        static readonly Dictionary<int, PhotonView> views = new Dictionary<int, PhotonView>();
-
         int viewID;
         Realtime.Player owner;
 
@@ -21,12 +18,7 @@ namespace Photon.Pun
             get { return viewID; }
         }
 
-        /// <summary>The player who instantiated this view; null for a scene object (owned by the room).</summary>
-        public Realtime.Player Owner
-        {
-            get { return owner; }
-        }
-
+        /// <summary>Owned by the player who instantiated it; a scene object (no owner) by the master client.</summary>
         public bool IsMine
         {
             get { return owner != null ? owner.isLocal : PhotonNetwork.IsMasterClient; }
@@ -36,20 +28,6 @@ namespace Photon.Pun
         {
             viewID = id;
             owner = player;
-            views[id] = this;
-        }
-
-        internal static void ForgetAll()
-        {
-            views.Clear();
-        }
-
-        public static PhotonView Find(int viewID)
-        {
-            PhotonView view;
-            if (views.TryGetValue(viewID, out view) && view != null && view.viewID == viewID)
-                return view;
-            return null;
         }
 
         public void RPC(string methodName, RpcTarget target, params object[] parameters)

@@ -7,6 +7,5 @@ namespace Photon.Realtime
         internal int masterActorNumber;
 
         public string Name { get; internal set; }
-        public byte MaxPlayers { get; internal set; }
     }
 }

@@ -5,10 +5,7 @@ namespace Photon.Pun
     {
         All,
         Others,
-        MasterClient,
-        AllBuffered,
         OthersBuffered,
-        AllViaServer,
         AllBufferedViaServer
     }
 }

@@ -26,9 +26,9 @@ namespace UnityEngine
         internal static string activeScene = "";
         internal static int frame;
 
-        /// <summary>Keys held now; Input.GetKey reads them, GetKeyDown/Up compare with the previous step.</summary>
+        /// <summary>Keys held now; Input.GetKey reads them, GetKeyDown compares with the previous step.</summary>
         public static readonly HashSet<KeyCode> HeldKeys = new HashSet<KeyCode>();
-        internal static HashSet<KeyCode> keysBefore = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>(), keysUp = new HashSet<KeyCode>();
+        internal static HashSet<KeyCode> keysBefore = new HashSet<KeyCode>(), keysDown = new HashSet<KeyCode>();
 
         /// <summary>Set by Application.Quit.</summary>
         public static bool QuitRequested;
@@ -74,7 +74,6 @@ namespace UnityEngine
             frame++;
             Time.Advance();
             keysDown = new HashSet<KeyCode>(HeldKeys); keysDown.ExceptWith(keysBefore);
-            keysUp = new HashSet<KeyCode>(keysBefore); keysUp.ExceptWith(HeldKeys);
             keysBefore = new HashSet<KeyCode>(HeldKeys);
 
             RunStarts();
@@ -122,7 +121,7 @@ namespace UnityEngine
             objects.Clear(); behaviours.Clear(); colliders.Clear(); coroutines.Clear(); pendingDestroy.Clear();
             scenes.Clear(); prefabs.Clear(); contacts.Clear();
             pendingScene = null; building = 0; activeScene = ""; frame = 0;
-            HeldKeys.Clear(); keysBefore.Clear(); keysDown.Clear(); keysUp.Clear();
+            HeldKeys.Clear(); keysBefore.Clear(); keysDown.Clear();
             QuitRequested = false;
             Time.Reset();
             PlayerPrefs.Forget();
@@ -173,7 +172,7 @@ namespace UnityEngine
                 }
             }
             if (found == null) return null;
-            TextAsset asset = new TextAsset(File.ReadAllText(found), File.ReadAllBytes(found));
+            TextAsset asset = new TextAsset(File.ReadAllText(found));
             asset.name = Path.GetFileNameWithoutExtension(found);
             return asset;
         }
@@ -279,7 +278,7 @@ namespace UnityEngine
                 return null;
             }
             Coroutine co = new Coroutine();
-            co.owner = owner; co.root = routine; co.method = method;
+            co.owner = owner; co.method = method;
             co.stack.Push(routine);
             coroutines.Add(co);
             owner.coroutineCount++;
@@ -591,7 +590,6 @@ namespace UnityEngine
 
     public class Collider2D : Behaviour
     {
-        public bool isTrigger;
         public Vector2 offset;
     }
 
@@ -603,12 +601,8 @@ namespace UnityEngine
     public class TextAsset : Object
     {
         readonly string content;
-        readonly byte[] data;
-        public TextAsset() : this("") { }
-        public TextAsset(string text) { content = text; data = System.Text.Encoding.UTF8.GetBytes(text); }
-        internal TextAsset(string text, byte[] bytes) { content = text; data = bytes; }
+        internal TextAsset(string text) { content = text; }
         public string text { get { return content; } }
-        public byte[] bytes { get { return data; } }
         public override string ToString() { return content; }
     }
 
@@ -616,7 +610,6 @@ namespace UnityEngine
     public static class Resources
     {
         public static Object Load(string path) { return EngineHost.LoadResource(path, typeof(Object)); }
-        public static Object Load(string path, Type systemTypeInstance) { return EngineHost.LoadResource(path, systemTypeInstance); }
         public static T Load<T>(string path) where T : Object { return EngineHost.LoadResource(path, typeof(T)) as T; }
     }
 }
@@ -628,7 +621,6 @@ namespace UnityEngine.SceneManagement
         readonly string sceneName;
         internal Scene(string name) { sceneName = name; }
         public string name { get { return sceneName; } }
-        public bool IsValid() { return !string.IsNullOrEmpty(sceneName); }
     }
 
     public static class SceneManager

@@ -22,7 +22,6 @@ namespace UnityEngine
         }
         public static float deltaTime { get { return EngineHost.StepSeconds * scale; } }
         public static float unscaledDeltaTime { get { return EngineHost.StepSeconds; } }
-        public static float time { get { return (float)timeD; } }
 
         internal static void Advance() { timeD += EngineHost.StepSeconds * (double)scale; unscaledD += EngineHost.StepSeconds; }
         internal static void Reset() { timeD = 0; unscaledD = 0; scale = 1f; }
@@ -32,12 +31,8 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write("", message); }
-        public static void Log(object message, Object context) { Write("", message); }
         public static void LogWarning(object message) { Write("Warning: ", message); }
-        public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
-        public static void LogError(object message, Object context) { Write("Error: ", message); }
-        public static void LogException(Exception exception) { LogException(exception, null); }
 
         internal static void LogException(Exception e, string where)
         {
@@ -61,17 +56,11 @@ namespace UnityEngine
         const string FileName = "PlayerPrefs.txt";
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
-        public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { object v = Get(key); return v is int ? (int)v : defaultValue; }
-        public static float GetFloat(string key) { return GetFloat(key, 0f); }
-        public static float GetFloat(string key, float defaultValue) { object v = Get(key); return v is float ? (float)v : defaultValue; }
         public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v = Get(key); return v is string ? (string)v : defaultValue; }
         public static bool HasKey(string key) { return Get(key) != null; }
-        public static void DeleteKey(string key) { Load(); if (values.Remove(key)) Save(); }
-        public static void DeleteAll() { Load(); values.Clear(); Save(); }
 
         public static void Save()
         {
@@ -155,15 +144,12 @@ namespace UnityEngine
         public static float dpi { get { return 320f; } }
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Ended }
 
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
-        public Vector2 deltaPosition;
         public TouchPhase phase;
-        public int tapCount;
     }
 
     /// <summary>Keys come from EngineHost.HeldKeys; there are no touches.</summary>
@@ -171,29 +157,21 @@ namespace UnityEngine
     {
         public static bool GetKey(KeyCode key) { return EngineHost.HeldKeys.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return EngineHost.keysDown.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return EngineHost.keysUp.Contains(key); }
         public static int touchCount { get { return 0; } }
         public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
     }
 
     public enum KeyCode
     {
-        None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Delete = 127,
-        UpArrow = 273, DownArrow = 274, RightArrow = 275, LeftArrow = 276,
-        RightShift = 303, LeftShift = 304, RightControl = 305, LeftControl = 306, RightAlt = 307, LeftAlt = 308,
-        Mouse0 = 323, Mouse1 = 324, Mouse2 = 325,
+        Escape = 27,
+        E = 101, Q = 113, R = 114, W = 119,
+        RightArrow = 275, LeftArrow = 276,
     }
 
     /// <summary>An orthographic camera; Camera.main is the enabled one on an active object tagged "MainCamera".</summary>
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
-        public Color backgroundColor = Color.black;
-        public float depth;
 
         public static Camera main
         {
@@ -216,42 +194,22 @@ namespace UnityEngine
             Vector3 c = transform.position;
             return new Vector3(c.x + (p.x / Screen.width * 2f - 1f) * orthographicSize * aspect, c.y + (p.y / Screen.height * 2f - 1f) * orthographicSize, c.z + p.z);
         }
-
-        public Vector3 WorldToScreenPoint(Vector3 w)
-        {
-            Vector3 c = transform.position;
-            return new Vector3(((w.x - c.x) / (orthographicSize * aspect) + 1f) * 0.5f * Screen.width, ((w.y - c.y) / orthographicSize + 1f) * 0.5f * Screen.height, w.z - c.z);
-        }
     }
 
     public class AudioClip : Object
     {
-        public float length;
-
-        /// <summary>An empty clip of that many samples.</summary>
+        /// <summary>An empty clip with that name.</summary>
         public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
         {
             AudioClip clip = new AudioClip();
             clip.name = name;
-            clip.length = frequency > 0 ? (float)lengthSamples / frequency : 0f;
             return clip;
         }
     }
 
-    /// <summary>Holds its settings; Play only marks it playing.</summary>
+    /// <summary>Nothing is played; PlayOneShot does nothing.</summary>
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
-        public float volume = 1f;
-        public float pitch = 1f;
-        public bool mute;
-        public bool loop;
-        public bool playOnAwake = true;
-        bool playing;
-        public bool isPlaying { get { return playing; } }
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
         public void PlayOneShot(AudioClip clip) { }
         public void PlayOneShot(AudioClip clip, float volumeScale) { }
     }
@@ -261,71 +219,48 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
     }
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
     }
 
     /// <summary>Holds line points; a new line has 2, as in Unity.</summary>
     public class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[2];
-        public bool useWorldSpace = true;
         public float startWidth = 1f, endWidth = 1f;
-        public Color startColor = Color.white, endColor = Color.white;
 
-        public int positionCount
-        {
-            get { return points.Length; }
-            set { Vector3[] p = new Vector3[Math.Max(0, value)]; Array.Copy(points, p, Math.Min(points.Length, p.Length)); points = p; }
-        }
+        public int positionCount { get { return points.Length; } }
         public void SetPosition(int index, Vector3 position)
         {
             if (index < 0 || index >= points.Length) { Debug.LogError("LineRenderer.SetPosition index out of bounds!"); return; }
             points[index] = position;
         }
-        public Vector3 GetPosition(int index) { return points[index]; }
         public void SetPositions(Vector3[] positions) { Array.Copy(positions, points, Math.Min(points.Length, positions.Length)); }
     }
 
     public struct AnimatorStateInfo
     {
-        internal int hash;
         internal float stateLength;
-        public int fullPathHash { get { return hash; } }
+        /// <summary>0: no state is ever entered here.</summary>
+        public int fullPathHash { get { return 0; } }
         public float length { get { return stateLength; } }
-        public bool IsName(string name) { return Animator.StringToHash(name) == hash; }
     }
 
-    /// <summary>Holds parameters and triggers; the state changes only through Play.</summary>
+    /// <summary>Holds the triggers it is given; it never enters a state, as no clip plays.</summary>
     public class Animator : Behaviour
     {
-        public float speed = 1f;
         /// <summary>Length reported for the current state (a scene would hold the clip's length).</summary>
         public float stateLength = 1f;
-        string state = "";
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
 
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
-        public void SetBool(string name, bool value) { parameters[name] = value; }
-        public bool GetBool(string name) { object v; return parameters.TryGetValue(name, out v) && v is bool && (bool)v; }
-        public void SetInteger(string name, int value) { parameters[name] = value; }
-        public int GetInteger(string name) { object v; return parameters.TryGetValue(name, out v) && v is int ? (int)v : 0; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
-        public float GetFloat(string name) { object v; return parameters.TryGetValue(name, out v) && v is float ? (float)v : 0f; }
-        public void Play(string stateName) { state = stateName; }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             AnimatorStateInfo info = new AnimatorStateInfo();
-            info.hash = state.Length == 0 ? 0 : StringToHash(state.Contains(".") ? state : "Base Layer." + state);
             info.stateLength = stateLength;
             return info;
         }
@@ -343,42 +278,31 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Holds its main settings and whether it plays.</summary>
+    /// <summary>Holds its main settings (duration and start lifetime).</summary>
     public class ParticleSystem : Component
     {
         internal float mainDuration = 5f;
         internal MinMaxCurve mainStartLifetime = new MinMaxCurve(5f);
-        internal bool mainLoop = true;
-        bool playing;
 
         public struct MinMaxCurve
         {
-            public float constantMin, constantMax;
-            public MinMaxCurve(float constant) { constantMin = constantMax = constant; }
-            public MinMaxCurve(float min, float max) { constantMin = min; constantMax = max; }
-            public float constant { get { return constantMax; } set { constantMin = constantMax = value; } }
-            public static implicit operator MinMaxCurve(float constant) { return new MinMaxCurve(constant); }
+            public float constantMax;
+            public MinMaxCurve(float constant) { constantMax = constant; }
         }
 
         public struct MainModule
         {
             readonly ParticleSystem system;
             internal MainModule(ParticleSystem ps) { system = ps; }
-            public float duration { get { return system.mainDuration; } set { system.mainDuration = value; } }
-            public MinMaxCurve startLifetime { get { return system.mainStartLifetime; } set { system.mainStartLifetime = value; } }
-            public bool loop { get { return system.mainLoop; } set { system.mainLoop = value; } }
+            public float duration { get { return system.mainDuration; } }
+            public MinMaxCurve startLifetime { get { return system.mainStartLifetime; } }
         }
 
         public MainModule main { get { return new MainModule(this); } }
-        public bool isPlaying { get { return playing; } }
-        public void Play() { playing = true; }
-        public void Stop() { playing = false; }
-        public void Pause() { playing = false; }
-        public void Clear() { }
     }
 
     /// <summary>Device bridge stand-in: each call prints a line and returns an empty value.</summary>
-    public class AndroidJavaObject : IDisposable
+    public class AndroidJavaObject
     {
         internal readonly string className;
 
@@ -391,11 +315,8 @@ namespace UnityEngine
 
         public void Call(string methodName, params object[] args) { Print("Call", methodName, args); }
         public T Call<T>(string methodName, params object[] args) { Print("Call", methodName, args); return Result<T>(className + "." + methodName + "()", ""); }
-        public void CallStatic(string methodName, params object[] args) { Print("CallStatic", methodName, args); }
         public T CallStatic<T>(string methodName, params object[] args) { Print("CallStatic", methodName, args); return Result<T>(className + "." + methodName + "()", ""); }
         public T GetStatic<T>(string fieldName) { Print("GetStatic", fieldName, null); return Result<T>(className + "." + fieldName, className + "." + fieldName); }
-        public void SetStatic<T>(string fieldName, T val) { Print("SetStatic", fieldName, new object[] { val }); }
-        public void Dispose() { }
         public override string ToString() { return className; }
 
         void Print(string what, string name, object[] args)
@@ -425,10 +346,10 @@ namespace UnityEngine
     }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public class HeaderAttribute : Attribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
+    public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Class | AttributeTargets.Struct, AllowMultiple = true)]
-    public class SpaceAttribute : Attribute { public readonly float height; public SpaceAttribute() { height = 8f; } public SpaceAttribute(float height) { this.height = height; } }
+    public class SpaceAttribute : Attribute { public SpaceAttribute(float height) { } }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class SerializeField : Attribute { }

@@ -28,17 +28,11 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(Coroutine routine) { if (routine != null && routine.owner == this) EngineHost.StopCoroutine(routine); }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in EngineHost.coroutines.ToArray()) if (c.owner == this && c.root == routine) EngineHost.StopCoroutine(c);
-        }
         public void StopCoroutine(string methodName)
         {
             foreach (Coroutine c in EngineHost.coroutines.ToArray()) if (c.owner == this && c.method == methodName) EngineHost.StopCoroutine(c);
         }
         public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -47,7 +41,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal string method;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;

@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine's object model (Object, Component, Behaviour, GameObject, Transform), written from
 // the game's calls. Destroyed objects compare equal to null, as in Unity. Lifecycle and scenes are in EngineHost.cs.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -14,7 +13,6 @@ namespace UnityEngine
         internal int instanceId = ++nextId;
 
         public virtual string name { get { return objectName; } set { objectName = value; } }
-        public int GetInstanceID() { return instanceId; }
 
         internal virtual bool IsAlive { get { return !destroyed; } }
 
@@ -40,15 +38,10 @@ namespace UnityEngine
         public override string ToString() { return (IsAlive ? name : "null") + " (" + GetType().FullName + ")"; }
 
         public static T Instantiate<T>(T original) where T : Object { return (T)EngineHost.Clone(original, null, false, false, Vector3.zero, Quaternion.identity); }
-        public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)EngineHost.Clone(original, parent, false, false, Vector3.zero, Quaternion.identity); }
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object { return (T)EngineHost.Clone(original, parent, instantiateInWorldSpace, false, Vector3.zero, Quaternion.identity); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object { return (T)EngineHost.Clone(original, null, false, true, position, rotation); }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object { return (T)EngineHost.Clone(original, parent, false, true, position, rotation); }
 
         /// <summary>Destroys the object at the end of the current frame (OnDisable, then OnDestroy).</summary>
         public static void Destroy(Object obj) { EngineHost.QueueDestroy(obj, 0f); }
-        public static void Destroy(Object obj, float t) { EngineHost.QueueDestroy(obj, t); }
-        public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
 
         /// <summary>Keeps the object's root across scene loads.</summary>
         public static void DontDestroyOnLoad(Object target)
@@ -67,17 +60,10 @@ namespace UnityEngine
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
         public override string name { get { return ReferenceEquals(go, null) ? base.name : go.name; } set { if (ReferenceEquals(go, null)) base.name = value; else go.name = value; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         internal override bool IsAlive { get { return !destroyed && !ReferenceEquals(go, null) && !go.destroyed; } }
 
-        public bool CompareTag(string t) { return go.tag == t; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>() { return go.GetComponentsInChildren<T>(); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return go.GetComponentsInChildren<T>(includeInactive); }
     }
 
     public class Behaviour : Component
@@ -109,7 +95,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -141,42 +126,16 @@ namespace UnityEngine
             EngineHost.Reconcile(this);
         }
 
-        public bool CompareTag(string t) { return tag == t; }
-
         public T GetComponent<T>()
         {
             for (int i = 0; i < components.Count; i++) if (components[i] is T) return (T)(object)components[i];
             return default(T);
-        }
-        public Component GetComponent(Type type)
-        {
-            for (int i = 0; i < components.Count; i++) if (type.IsInstanceOfType(components[i])) return components[i];
-            return null;
         }
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();
             for (int i = 0; i < components.Count; i++) if (components[i] is T) list.Add((T)(object)components[i]);
             return list.ToArray();
-        }
-        public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            T[] all = GetComponentsInChildren<T>(includeInactive);
-            return all.Length > 0 ? all[0] : default(T);
-        }
-        public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            List<T> list = new List<T>();
-            Collect(tr, includeInactive, list);
-            return list.ToArray();
-        }
-        static void Collect<T>(Transform t, bool includeInactive, List<T> list)
-        {
-            if (!includeInactive && !t.go.activeInHierarchy) return;
-            foreach (Component c in t.go.components) if (c is T) list.Add((T)(object)c);
-            foreach (Transform child in t.children) Collect(child, includeInactive, list);
         }
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         /// <summary>Adds a component; on an active scene object its Awake and OnEnable run now.</summary>
@@ -193,9 +152,9 @@ namespace UnityEngine
         public static GameObject Find(string name) { return EngineHost.Find(name); }
     }
 
-    public enum Space { World, Self }
+    public enum Space { Self }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentT;
         internal readonly List<Transform> children = new List<Transform>();
@@ -222,10 +181,6 @@ namespace UnityEngine
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return parentT == null ? lscale : Vector3.Scale(parentT.lossyScale, lscale); } }
 
-        public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 right { get { return rotation * Vector3.right; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
-
         /// <summary>Local point to world: scale, rotate, offset, then the parent's.</summary>
         public Vector3 TransformPoint(Vector3 p)
         {
@@ -238,29 +193,17 @@ namespace UnityEngine
             v = Quaternion.Inverse(lrot) * (v - lpos);
             return new Vector3(Div(v.x, lscale.x), Div(v.y, lscale.y), Div(v.z, lscale.z));
         }
-        public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
         static float Div(float a, float b) { return b == 0f ? 0f : a / b; }
 
-        public void Translate(Vector3 t) { Translate(t, Space.Self); }
         public void Translate(Vector3 t, Space relativeTo) { position += relativeTo == Space.Self ? rotation * t : t; }
         public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
         public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
-        public Transform parent { get { return parentT; } set { SetParent(value, true); } }
+        public Transform parent { get { return parentT; } }
         public Transform root { get { Transform t = this; while (t.parentT != null) t = t.parentT; return t; } }
         public int childCount { get { return children.Count; } }
         public Transform GetChild(int index) { return children[index]; }
-        public int GetSiblingIndex() { return parentT == null ? 0 : parentT.children.IndexOf(this); }
-        public void SetSiblingIndex(int index)
-        {
-            if (parentT == null) return;
-            parentT.children.Remove(this);
-            parentT.children.Insert(Math.Max(0, Math.Min(index, parentT.children.Count)), this);
-        }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
         public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
-        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         /// <summary>A child by name, or by path "a/b" (inactive children included).</summary>
         public Transform Find(string n)

@@ -9,8 +9,6 @@ namespace UnityEngine.SocialPlatforms
     {
         void Authenticate(Action<bool> callback);
         bool authenticated { get; }
-        string userName { get; }
-        string id { get; }
     }
 
     /// <summary>A sign-in platform (Google Play Games' PlayGamesPlatform implements this).</summary>
@@ -53,8 +51,6 @@ namespace UnityEngine
             bool signedIn;
             public void Authenticate(Action<bool> callback) { signedIn = true; if (callback != null) callback(true); }
             public bool authenticated { get { return signedIn; } }
-            public string userName { get { return signedIn ? "Local User" : ""; } }
-            public string id { get { return signedIn ? "0" : ""; } }
         }
 
         class LocalPlatform : ISocialPlatform
