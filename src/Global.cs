@@ -663,7 +663,7 @@ public class Global : MonoBehaviour
     /// </summary>
     public static ItemData PickItemData(Item item)
     {
-        if (item == null || item.index == 999)
+        if (item.index == 999)
             return null;
         return Item_Data[item.type][item.index];
     }
@@ -675,37 +675,15 @@ public class Global : MonoBehaviour
     /// </summary>
     static ItemData EquipData(Item item, bool bOwned)
     {
-        if (item == null || item.index == 999)
+        if (item.index == 999)
             return new ItemData();
 
         ItemData data = Item_Data[item.type][item.index];
         if (bOwned)
             return data;
 
-        ItemData copy = new ItemData();
-        copy.type = data.type;
-        copy.index = data.index;
-        copy.name = data.name;
-        copy.price = data.price;
-        copy.tier = data.tier;
+        ItemData copy = data.Copy();
         copy.level = item.level;
-        copy.special = data.special;
-        copy.special_stat = data.special_stat;
-        copy.hp = data.hp;
-        copy.ad = data.ad;
-        copy.ap = data.ap;
-        copy.speed = data.speed;
-        copy.ad_defence = data.ad_defence;
-        copy.ap_defence = data.ap_defence;
-        copy.crit = data.crit;
-        copy.crit_d = data.crit_d;
-        copy.ad_pierce = data.ad_pierce;
-        copy.ap_pierce = data.ap_pierce;
-        copy.ad_pierce_percent = data.ad_pierce_percent;
-        copy.ap_pierce_percent = data.ap_pierce_percent;
-        copy.lifesteal = data.lifesteal;
-        copy.cooltime = data.cooltime;
-        copy.tenacity = data.tenacity;
         return copy;
     }
 

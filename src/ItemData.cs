@@ -40,6 +40,14 @@ public class ItemData
     public float tenacity;
 
     /// <summary>
+    /// This row's figures, for another player's item at its own level.
+    /// </summary>
+    public ItemData Copy()
+    {
+        return (ItemData)MemberwiseClone();
+    }
+
+    /// <summary>
     /// The owned copy of this item in the save.
     /// </summary>
     Item MyItem()
