@@ -35,7 +35,7 @@ public class Champion
     public int price;
 
     /// <summary>
-    /// The six worn items; a null entry or index 999 is an empty slot.
+    /// The six worn items; index 999 is an empty slot.
     /// </summary>
     public ItemData[] equip = new ItemData[6];
     public int[] skillLevel = new int[4];
@@ -72,7 +72,7 @@ public class Champion
         for (int i = 0; i < equip.Length; i++)
         {
             ItemData item = equip[i];
-            if (item == null || item.index == 999)
+            if (item.index == 999)
                 continue;
 
             // Flat stats grow 5% for each item level above 1 (twice the data at level 21);
