@@ -1,5 +1,6 @@
 // Part of the start (stands in for the Unity player): the input a player gives, one command a line.
-//   wait S | call Component Method [arg...] | press Name | key KeyCode S | move Name X Y | show | is Name | quit
+//   wait S | call Component Method [arg...] | press Name | key KeyCode S | move Name X Y | show | is Name
+//   | pause | resume | quit
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -45,6 +46,11 @@ public static class Commands
                     break;
                 case "call":
                     if (Need(w, 3, o)) Call(w[1], w[2], w, o);
+                    break;
+                case "pause":
+                case "resume":
+                    // The phone sending the game to the background and back.
+                    EngineHost.SendToAll("OnApplicationPause", w[0] == "pause");
                     break;
                 default:
                     o.WriteLine("unknown command: " + w[0]);
@@ -104,6 +110,8 @@ public static class Commands
         {
             EngineHost.HeldKeys.Remove(key);
         }
+        // One frame with the key up, so that a next press is seen as one.
+        EngineHost.Step();
     }
 
     static void Press(string name, TextWriter o)
@@ -168,9 +176,9 @@ public static class Commands
     }
 
     /// <summary>
-    /// Calls a public method on the active component of that type, as a button's On Click does
-    /// (a static method needs no component). Each argument is converted to its parameter's type:
-    /// a GameObject or component by object name, else a number or text.
+    /// Calls a public method on the active component of that type, as a button's On Click does.
+    /// Each argument is converted to its parameter's type: a GameObject or component by object
+    /// name, else a number or text.
     /// </summary>
     static void Call(string typeName, string method, string[] w, TextWriter o)
     {
@@ -186,7 +194,7 @@ public static class Commands
         MethodInfo chosen = null;
         object[] values = null;
         string problem = null;
-        foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static))
+        foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance))
         {
             if (m.Name != method)
                 continue;
@@ -218,28 +226,20 @@ public static class Commands
             return;
         }
 
-        object target = null;
-        if (!chosen.IsStatic)
+        Component target = ActiveComponent(type);
+        if (target == null)
         {
-            target = ActiveComponent(type);
-            if (target == null)
-            {
-                o.WriteLine("no active " + typeName);
-                return;
-            }
+            o.WriteLine("no active " + typeName);
+            return;
         }
-        object result;
         try
         {
-            result = chosen.Invoke(target, values);
+            chosen.Invoke(target, values);
         }
         catch (TargetInvocationException e)
         {
             Report(e.InnerException, o);
-            return;
         }
-        if (chosen.ReturnType != typeof(void))
-            o.WriteLine(typeName + "." + method + " = " + Text(result));
     }
 
     static Component ActiveComponent(Type type)
@@ -315,15 +315,6 @@ public static class Commands
             return true;
         }
         return false;
-    }
-
-    static string Text(object v)
-    {
-        if (v == null)
-            return "null";
-        if (v is UnityEngine.Object)
-            return ((UnityEngine.Object)v).name;
-        return System.Convert.ToString(v, CultureInfo.InvariantCulture);
     }
 
     /// <summary>Prints an exception as Unity's console does: type, message and where it came from.</summary>

@@ -91,7 +91,8 @@ public static class Prefabs
             k.LightiningEffect = lightning;
             GameObject ult = Host.Obj("Kennen_Ultimate", go.transform, false);
             Host.Add<Kennen_R>(ult);
-            Host.Add<CircleCollider2D>(ult).radius = 6f;
+            // The storm reaches the other lane (the champions stand 13 apart).
+            Host.Add<CircleCollider2D>(ult).radius = 13f;
             k.Kennen_Ultimate = ult;
         }
         Fill.Apply(go, playerSkip);

@@ -456,6 +456,7 @@ public static class Scenes
         GameObject ge = Root("GameEngine");
         GameEngine e = Host.Add<GameEngine>(ge);
         Host.Add<AudioSource>(ge);
+        Host.Add<EZ_PhotonNetwork>(Root("EZ_PhotonNetwork"));
         GameObject root = Root("UI Root");
         Transform r = root.transform;
         Cameras(root);
@@ -522,7 +523,7 @@ public static class Scenes
         e.box_Reward = Obj(e.reward_grid.transform, "box_Reward", false);
         e.img_Box = Sprite(e.box_Reward.transform, "img_Box");
         e.txt_boxName = Label(e.box_Reward.transform, "txt_boxName");
-        e.btn_Upgrade = Button(e.box_Reward.transform, "btn_BoxUpgrade", e, "BoxUpgrade");
+        e.btn_Upgrade = Button(e.reward_grid.transform, "btn_BoxUpgrade", e, "BoxUpgrade");
         e.booking_Ad = Obj(e.box_Reward.transform, "booking_Ad", false);
         e.box_NotReward = Obj(e.reward_grid.transform, "box_NotReward", false);
         e.txt_fullBox = Label(e.box_NotReward.transform, "txt_fullBox");

@@ -37,6 +37,7 @@ public class ChampionInfo
     public void GetEXP(int amount)
     {
         exp += amount;
+        int before = level;
 
         // What is left over after a level-up counts toward the next one.
         while (exp >= CheckNeedEXP())
@@ -44,6 +45,10 @@ public class ChampionInfo
             exp -= CheckNeedEXP();
             level++;
         }
+
+        // The champion that fights is a copy of the selected one, so it is made again.
+        if (level > before && this == Global.MySelectedChampion)
+            Global.SetMyChampion();
     }
 
     //다음 레벨까지 필요한 경험치
@@ -74,7 +79,7 @@ public class ChampionInfo
     {
         for (int i = 0; i < equip.Length; i++)
         {
-            if (equip[i] != null && equip[i].index != 999)
+            if (equip[i].index != 999)
                 return false;
         }
         return true;

@@ -219,9 +219,9 @@ public class GPGS : MonoBehaviour
     #region 클라우드 데이터 로드
     void ProcessCloudData(byte[] cloudData)
     {
-        // A slot never written reads as empty or null: the load ends here, and the caller's action
-        // still runs, with the previous loadedData.
-        if (cloudData == null || cloudData.Length == 0)
+        // A null result ends the load here, but the caller's action still runs, with the previous
+        // loadedData.
+        if (cloudData == null)
         {
             Global.SetNoticeAlarm(Global.Strings[28].text);
             UIManager.uiManager.Loading.SetActive(false);

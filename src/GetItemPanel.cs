@@ -127,11 +127,6 @@ public class GetItemPanel : MonoBehaviour
     //상자 열기
     public void OpenBox()
     {
-        if (bOpened || IsWaiting())
-        {
-            return;
-        }
-
         if (bShop && !bAD)
         {
             if (Global.pData.rp < boxPrice[boxTier])

@@ -33,13 +33,12 @@ public class Global : MonoBehaviour
     }
 
     /// <summary>
-    /// Player.Damaged takes these as int: 0 physical, 1 magical, 2 true damage.
+    /// Player.Damaged takes these as int: 0 physical, 1 magical.
     /// </summary>
     public enum DamageType
     {
         Physical,
-        Magical,
-        True
+        Magical
     }
 
     //================================================
@@ -111,6 +110,12 @@ public class Global : MonoBehaviour
     /// </summary>
     const long ShopRefreshTime = 18000000000L;
 
+    /// <summary>
+    /// Real time, in ticks, that passed since the save was written while the game was closed or in
+    /// the background; the next Update takes it off the timers.
+    /// </summary>
+    static long timeAway;
+
     // 티어 시작 점수 : 배치 전, 브론즈, 실버, 골드, 플래티넘, 다이아몬드, 마스터, 그랜드마스터, 챌린저
     static readonly int[] TierRating = { 0, 1100, 1200, 1400, 1600, 1800, 2000, 2300, 2600 };
 
@@ -174,6 +179,7 @@ public class Global : MonoBehaviour
 
         //세이브 불러오기
         pData = PlayerData.Load();
+        timeAway = DateTime.UtcNow.Ticks - pData.savedTime;
 
         MySelectedChampion = pData.GetMySelectedChampion(pData.selected_champ);
         SetMyChampion();
@@ -184,7 +190,7 @@ public class Global : MonoBehaviour
             pData.AI = SetAI(rn, bFarmingMode ? MySelectedChampion.farming_mmr : pData.ai_rating);
         }
 
-        if (pData.refreshShopList <= 0 || ShopListEmpty())
+        if (pData.refreshShopList <= 0)
             RefreshShopList();
 
         bSearchingPlayer = false;
@@ -202,7 +208,8 @@ public class Global : MonoBehaviour
     void Update()
     {
         // Timers are real time in ticks, so pausing a match (timeScale) does not stop them.
-        long elapsed = (long)(Time.unscaledDeltaTime * TimeSpan.TicksPerSecond);
+        long elapsed = (long)(Time.unscaledDeltaTime * TimeSpan.TicksPerSecond) + timeAway;
+        timeAway = 0;
         bool bLobby = current_scene == CurrentScene.Main && UIManager.uiManager != null;
 
         //보상 상자
@@ -215,7 +222,7 @@ public class Global : MonoBehaviour
             if (pData.boxSlot[i].remainTime < 0)
                 pData.boxSlot[i].remainTime = 0;
 
-            if (bLobby && i < UIManager.uiManager.RewardBox.Length)
+            if (bLobby)
             {
                 if (pData.boxSlot[i].remainTime > 0)
                     UIManager.uiManager.RewardBox[i].OpenText.text = TimeText(pData.boxSlot[i].remainTime);
@@ -233,11 +240,11 @@ public class Global : MonoBehaviour
                 RefreshShopList();
                 PlayerData.Save();
 
-                if (bLobby && UIManager.uiManager.MainUI.Length > 3)
+                if (bLobby)
                 {
                     // MainUI[3] is the panel of the shop tab; an open shop shows the new list now.
                     Shop shop = UIManager.uiManager.MainUI[3].GetComponent<Shop>();
-                    if (shop != null && shop.gameObject.activeInHierarchy)
+                    if (shop.gameObject.activeInHierarchy)
                         shop.SettingItemList();
                 }
             }
@@ -265,14 +272,9 @@ public class Global : MonoBehaviour
             }
         }
 
-        // 뒤로 가기 : 로비에서 마지막 팝업을 닫고, 팝업이 없으면 종료 팝업을 연다.
+        // 뒤로 가기 : 로비에서 종료 팝업을 연다.
         if (bLobby && Input.GetKeyDown(KeyCode.Escape))
-        {
-            if (loadedObject.Count > 0)
-                ClosePopup(loadedObject[loadedObject.Count - 1]);
-            else
-                OpenUI(UIManager.uiManager.Exit_Popup);
-        }
+            OpenUI(UIManager.uiManager.Exit_Popup);
     }
 
     /// <summary>
@@ -282,16 +284,6 @@ public class Global : MonoBehaviour
     {
         TimeSpan timeSpan = TimeSpan.FromTicks(ticks);
         return string.Format("{0:D2}:{1:D2}:{2:D2}", (int)timeSpan.TotalHours, timeSpan.Minutes, timeSpan.Seconds);
-    }
-
-    static bool ShopListEmpty()
-    {
-        for (int i = 0; i < pData.ShopList.Length; i++)
-        {
-            if (pData.ShopList[i] == null)
-                return true;
-        }
-        return false;
     }
 
     /// <summary>
@@ -352,6 +344,7 @@ public class Global : MonoBehaviour
         }
         else
         {
+            timeAway = DateTime.UtcNow.Ticks - pData.savedTime;
             NotificationHelper.CancelAll();
 
             // Back from the share chooser: the share reward was given when it opened.
@@ -431,10 +424,7 @@ public class Global : MonoBehaviour
     public static void CloseAllPopup()
     {
         for (int i = loadedObject.Count - 1; i >= 0; i--)
-        {
-            if (loadedObject[i] != null)
-                loadedObject[i].SetActive(false);
-        }
+            loadedObject[i].SetActive(false);
         loadedObject.Clear();
     }
 
@@ -543,11 +533,11 @@ public class Global : MonoBehaviour
         c.level = MySelectedChampion.level;
         c.rating = pData.ai_rating;
         c.skillLevel = new int[4];
-        for (int i = 0; i < c.skillLevel.Length && i < MySelectedChampion.skill_levels.Length; i++)
+        for (int i = 0; i < c.skillLevel.Length; i++)
             c.skillLevel[i] = MySelectedChampion.skill_levels[i];
 
         c.equip = new ItemData[6];
-        for (int i = 0; i < c.equip.Length && i < MySelectedChampion.equip.Length; i++)
+        for (int i = 0; i < c.equip.Length; i++)
             c.equip[i] = EquipData(MySelectedChampion.equip[i], true);
 
         c.CheckChampionStat();

@@ -76,19 +76,6 @@ public class ItemData
         int needCards = CheckNeedEXP();
         int cost = SetUpgradePrice();
 
-        // Same limits as the upgrade button in EquipmentUI: enough cards, enough IP, below 30.
-        if (mine.level >= 30 || mine.currentCard < needCards)
-        {
-            SoundManager.PlaySound(Global.SFX, (int)SoundManager.SoundsUI.Alert);
-            return;
-        }
-        if (Global.pData.ip < cost)
-        {
-            SoundManager.PlaySound(Global.SFX, (int)SoundManager.SoundsUI.Alert);
-            Global.SetNoticeAlarm(Global.Strings[26].text);
-            return;
-        }
-
         mine.currentCard -= needCards;
         Global.pData.UseIP(cost);
         mine.level++;

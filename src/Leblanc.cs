@@ -24,16 +24,22 @@ public class Leblanc : Player
 	Vector3 copyDashStartPos;
 	float fCopyReturnTime;
 
-	bool bPressE;
-	bool bPressR;
-
 	void Start()
 	{
 		Q_Bullet = Resources.Load("Leblanc_Q") as GameObject;
 
 		W_Bullet = Resources.Load("Leblanc_W") as GameObject;
+	}
 
-		if (!bIllusion && MirrorPassive == null)
+	/// <summary>
+	/// Player.OnEnable takes her data C when the match switches her on (in PVP once it has
+	/// started); the illusion is made from it then.
+	/// </summary>
+	public override void OnEnable()
+	{
+		base.OnEnable();
+
+		if (!bIllusion && MirrorPassive == null && (GameEngine.mode != GameEngine.GameMode.PVP || GameEngine.engine.bGameStart))
 		{
 			CreateMirror();
 		}
@@ -73,31 +79,14 @@ public class Leblanc : Player
 					W(false);
 				}
 
-				// E and R are taken once per press, since pressing them again returns the dash.
 				if (Input.GetKey(KeyCode.E))
 				{
-					if (!bPressE)
-					{
-						bPressE = true;
-						E(false);
-					}
-				}
-				else
-				{
-					bPressE = false;
+					E(false);
 				}
 
 				if (Input.GetKey(KeyCode.R))
 				{
-					if (!bPressR)
-					{
-						bPressR = true;
-						R();
-					}
-				}
-				else
-				{
-					bPressR = false;
+					R();
 				}
 			}
 		}
@@ -106,7 +95,7 @@ public class Leblanc : Player
 	}
 
 	/// <summary>
-	/// The illusion is made once, hidden, at the start, so that MirrorPassive is there for Dead.
+	/// The illusion is made once, hidden, so that MirrorPassive is there for Dead.
 	/// </summary>
 	void CreateMirror()
 	{
@@ -215,7 +204,7 @@ public class Leblanc : Player
 		}
 	}
 
-	public void Q(bool bRPC = false)
+	public void Q(bool bRPC)
 	{
 		if (bStuned || bDead)
 		{
@@ -267,7 +256,7 @@ public class Leblanc : Player
 		Shoot(bullet, dir, bCrit, bCopy ? (int)Skill.Type.R : (int)Skill.Type.Q, startPos);
 	}
 
-	public void W(bool bRPC = false)
+	public void W(bool bRPC)
 	{
 		if (bStuned || bDead)
 		{

@@ -93,6 +93,7 @@ public class PVP_Popup : MonoBehaviour
     public void CancelPVP()
     {
         EZ_PhotonNetwork.ez_network.MatchCanceled();
+        bAccept = false;
         txt_SearchingTimer.gameObject.SetActive(false);
         btn_Search.SetActive(true);
         btn_Cancel.SetActive(false);
@@ -118,7 +119,7 @@ public class PVP_Popup : MonoBehaviour
     {
         SoundManager.PlaySound(Global.SFX, 64);
 
-        // bAccept stays set after this method; nothing shown here clears it again.
+        // bAccept stays set until the search is canceled.
         bAccept = true;
         LoadingBar.fillAmount = 0;
         btn_Accept.enabled = false;

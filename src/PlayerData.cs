@@ -24,7 +24,7 @@ public class ShopItem
 /// items and one-time rewards. Save and Load keep it as JSON in PlayerData.json under
 /// Application.persistentDataPath; SaveCloud and LoadFromCloud send the same text through
 /// Global.gpgs. Timers (remainTime, refreshShopList, rpCooltime) are TimeSpan ticks counted
-/// down by Global.
+/// down by Global, also for the real time since savedTime.
 /// </summary>
 [Serializable]
 public class PlayerData
@@ -71,6 +71,9 @@ public class PlayerData
     public long refreshShopList;
 
     public long rpCooltime;
+
+    //마지막 저장 시각 (UTC ticks)
+    public long savedTime;
 
     public Item[] Items_AD;
     public Item[] Items_AP;
@@ -175,9 +178,7 @@ public class PlayerData
     //로컬 저장
     public static void Save()
     {
-        if (Global.pData == null)
-            return;
-
+        Global.pData.savedTime = DateTime.UtcNow.Ticks;
         File.WriteAllText(SavePath(), ToJson(Global.pData));
     }
 
@@ -195,27 +196,12 @@ public class PlayerData
     public static void SaveCloud()
     {
         Save();
-
-        if (!Global.gpgs.isAuthenticated)
-        {
-            // SaveToCloud then only starts a sign-in and never answers, so the wait ends here.
-            Global.SetNoticeAlarm(Global.Strings[31].text);
-            UIManager.uiManager.Loading.SetActive(false);
-        }
-
         Global.gpgs.SaveToCloud(ToJson(Global.pData));
     }
 
     //클라우드 불러오기
     public static void LoadFromCloud()
     {
-        if (!Global.gpgs.isAuthenticated || Global.gpgs.isProcessing)
-        {
-            // LoadFromCloud then only starts a sign-in and never calls back.
-            Global.SetNoticeAlarm(Global.Strings[36].text);
-            UIManager.uiManager.Loading.SetActive(false);
-        }
-
         Global.gpgs.LoadFromCloud(OnCloudLoaded);
     }
 
@@ -227,12 +213,16 @@ public class PlayerData
     {
         UIManager.uiManager.Loading.SetActive(false);
 
-        // GPGS has already shown the notice when the cloud held nothing.
+        // A cloud slot never written reads as empty.
         if (string.IsNullOrEmpty(data))
+        {
+            Global.SetNoticeAlarm(Global.Strings[28].text);
             return;
+        }
 
+        // The cloud text is stored as it is, so the restart counts the time since it was written.
         Global.pData = FromJson(data);
-        Save();
+        File.WriteAllText(SavePath(), data);
         Global.OpenUI(UIManager.uiManager.Popup_LoadRestart);
     }
 
@@ -255,6 +245,7 @@ public class PlayerData
     static PlayerData NewSave()
     {
         PlayerData data = new PlayerData();
+        data.savedTime = DateTime.UtcNow.Ticks;
         data.ip = 5000;
         data.rp = 0;
 
@@ -340,7 +331,7 @@ public class PlayerData
         for (int t = 0; t < Global.Item_Data.Count; t++)
         {
             Item[] owned = GetItemList(t);
-            for (int i = 0; i < Global.Item_Data[t].Count && i < owned.Length; i++)
+            for (int i = 0; i < Global.Item_Data[t].Count; i++)
                 Global.Item_Data[t][i].level = owned[i].level;
         }
     }

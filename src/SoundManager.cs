@@ -28,23 +28,14 @@ public class SoundManager
     const int ClipCount = 67;
 
     /// <summary>
-    /// One clip per number, created blank on first use; the sounds themselves are not shipped.
+    /// One clip per number; the sounds themselves are not shipped, so each is unset.
     /// </summary>
-    static AudioClip[] clips;
+    static AudioClip[] clips = new AudioClip[ClipCount];
 
     public static void PlaySound(AudioSource source, int clip)
     {
         if (Global.bMute)
             return;
-
-        if (clips == null)
-        {
-            clips = new AudioClip[ClipCount];
-            for (int i = 0; i < clips.Length; i++)
-            {
-                clips[i] = AudioClip.Create("sfx_" + i, 1, 1, 44100, false);
-            }
-        }
 
         source.PlayOneShot(clips[clip]);
     }

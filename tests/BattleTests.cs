@@ -87,7 +87,8 @@ public class BattleTests
         Assert.Equal(Battle.Me.transform.position.y + 2, aim.position.y, 3);
     }
 
-    // Each skill starts its cooldown (the label on its button) and together they hurt the enemy.
+    // Each skill starts its cooldown (the label on its button) and together they hurt the enemy;
+    // Kennen's R alone does too.
     [Theory]
     [InlineData(0, false)]
     [InlineData(1, false)]
@@ -106,8 +107,11 @@ public class BattleTests
         Play.Run("wait 0.1");
         foreach (string k in new[] { "Q", "W", "E", "R" })
         {
+            int before = Battle.Foe.CurrentHP;
             string shown = Play.Run(byKey ? "key " + k + " 0.06" : "press Player_" + k + "_Skill", k == "R" ? "wait 3.2" : "wait 0.04", "show", "wait 0.5");
             Assert.Contains("Player_" + k + "_Skill/Cooltime: ", shown);
+            if (champ == 3 && k == "R")
+                Assert.True(Battle.Foe.CurrentHP < before);
         }
         Assert.True(Battle.Foe.CurrentHP < hp);
     }
@@ -244,6 +248,19 @@ public class BattleTests
         Assert.True(Battle.Active("LevelUpEffect"));
         Assert.Contains("txt_notice: " + Global.Strings[99].text, shown);
         Assert.Contains("txt_ChampLevel: 2", shown);
+    }
+
+    // The ending match keeps its champion; the next one, in the lobby's match popup, has the new level.
+    [Fact]
+    public void ALevelUpReachesTheChampionOfTheNextMatch()
+    {
+        Battle.Start();
+        Global.MySelectedChampion.exp = 90;
+        Battle.Kill(Battle.Foe);
+        Assert.Equal(1100, Battle.Me.C.hp);
+        string shown = Play.Run("press btn_Exit_Win", "wait 0.5", "press btn_OpenSelectMode", "press btn_AI", "show");
+        Assert.Contains("Popup_AIBattle/Me/txt_Level: Lv.2", shown);
+        Assert.Contains("Popup_AIBattle/Me/StatInfo/txt_champ_hp: 1200", shown);
     }
 
     [Fact]

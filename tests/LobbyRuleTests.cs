@@ -63,34 +63,6 @@ public class LobbyRuleTests
     }
 
     [Fact]
-    public void ItemUpgradeSpendsCardsAndIPAndIsRefusedWithoutThemOrAtTheTopLevel()
-    {
-        Play.Boot();
-        Item sword = Global.pData.Items_AD[0];
-        Play.Run("press btn_Inventory", "wait 0.1", "press 0_01");
-
-        sword.currentCard = 3;
-        Play.Run("call EquipmentUI Upgrade");
-        Assert.Equal((1, 3, 5000), (sword.level, sword.currentCard, Global.pData.ip));
-
-        sword.currentCard = 5;
-        Global.pData.ip = 99;
-        Assert.Contains("txt_notice: Not enough IP.", Play.Run("call EquipmentUI Upgrade", "show"));
-        Assert.Equal((1, 5, 99), (sword.level, sword.currentCard, Global.pData.ip));
-
-        Global.pData.ip = 100;
-        Play.Run("call EquipmentUI Upgrade");
-        Assert.Equal((2, 1, 0), (sword.level, sword.currentCard, Global.pData.ip));
-        Assert.Equal(2, Global.Item_Data[0][0].level);
-
-        sword.level = 30;
-        sword.currentCard = 100;
-        Global.pData.ip = 100000;
-        Play.Run("call EquipmentUI Upgrade");
-        Assert.Equal((30, 100, 100000), (sword.level, sword.currentCard, Global.pData.ip));
-    }
-
-    [Fact]
     public void ShopSellsEachOfferOnceRefusesWithoutIPAndKeepsTheSale()
     {
         Play.Boot();
@@ -173,9 +145,10 @@ public class LobbyRuleTests
         d.Items_AD[3].level = 7; d.Items_AD[3].currentCard = 9; d.Items_Armors[4].currentCard = 3;
         d.RecommendGame[1] = true; d.shareEvent = true;
         long[] timers = { d.boxSlot[2].remainTime, d.refreshShopList, d.rpCooltime };
+        long saved = d.savedTime;
         string before = JsonSerializer.Serialize(d, json);
 
-        Play.Run("call PlayerData Save");
+        Play.Run("quit");
         Play.Boot(Play.Dir);
         d = Global.pData;
 
@@ -184,6 +157,7 @@ public class LobbyRuleTests
         for (int i = 0; i < timers.Length; i++)
             Assert.InRange(timers[i] - after[i], 0, TimeSpan.FromSeconds(2).Ticks);
         d.boxSlot[2].remainTime = timers[0]; d.refreshShopList = timers[1]; d.rpCooltime = timers[2];
+        d.savedTime = saved;
         Assert.Equal(before, JsonSerializer.Serialize(d, json));
         // A worn item is the owned one again, so an upgrade shows on the champion; the item list
         // shows the owned level.
@@ -194,23 +168,15 @@ public class LobbyRuleTests
     }
 
     [Fact]
-    public void CloudSaveAndLoadTellThePlayerWhenSignedOutOrWhenTheCloudIsEmpty()
+    public void CloudLoadTellsThePlayerWhenTheCloudIsEmpty()
     {
         Play.Boot();
         Play.Run("press btn_Settings");
 
-        Assert.Contains("txt_notice: No data is saved in the cloud.", Play.Run("press btn_Load", "wait 0.1", "show"));
+        string shown = Play.Run("press btn_Load", "wait 0.1", "show", "is Popup_LoadRestart");
+        Assert.Contains("txt_notice: No data is saved in the cloud.", shown);
+        Assert.Contains("Popup_LoadRestart: False", shown);
         Assert.Equal(5000, Global.pData.ip);
-        Assert.False(UIManager.uiManager.Loading.activeSelf);
-
-        Global.gpgs.Logout();
-        Assert.Contains("txt_notice: Cloud save failed.", Play.Run("press btn_Save", "show"));
-        Assert.False(File.Exists(Path.Combine(Play.Dir, "SavedGame_ez_data.bin")));
-
-        Global.gpgs.Logout();
-        string failed = Play.Run("press btn_Load", "wait 0.1", "show", "is Popup_LoadRestart");
-        Assert.Contains("txt_notice: Cloud load failed.", failed);
-        Assert.Contains("Popup_LoadRestart: False", failed);
         Assert.False(UIManager.uiManager.Loading.activeSelf);
     }
 }

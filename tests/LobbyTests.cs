@@ -184,7 +184,7 @@ public class LobbyTests
 
         // The changed game is in the local save too, until the cloud load replaces it.
         Global.pData.ip = 1;
-        Assert.Contains("Popup_LoadRestart: True", Play.Run("call PlayerData Save", "press btn_Load", "wait 0.1", "is Popup_LoadRestart"));
+        Assert.Contains("Popup_LoadRestart: True", Play.Run("pause", "resume", "press btn_Load", "wait 0.1", "is Popup_LoadRestart"));
 
         string shown = Play.Run("press btn_Restart", "wait 1", "show");
         Assert.Equal("MainScene", SceneManager.GetActiveScene().name);

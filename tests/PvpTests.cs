@@ -75,7 +75,7 @@ public class PvpTests
 
         Search();
         Play.Run("press btn_Close");                        // the popup closes, the search goes on
-        Assert.True(PhotonNetwork.InRoom);
+        Assert.NotNull(PhotonNetwork.CurrentRoom);
         Global.global.searchTime = 0.1f;
         Play.Run("wait 0.2");
         Assert.False(PhotonNetwork.IsConnected);
@@ -129,8 +129,8 @@ public class PvpTests
         Assert.False(popup.btn_Accept.enabled);
         Assert.False(popup.btn_Decline.enabled);
         Assert.True(UIManager.uiManager.MatchingPanel.activeSelf);   // no timeout after accepting
-        Assert.Equal(Global.MySelectedChampion.index, PhotonNetwork.LocalPlayer.CustomProperties["champ"]);
-        Assert.Equal(Global.MySelectedChampion.level, PhotonNetwork.LocalPlayer.CustomProperties["level"]);
+        Assert.Equal(Global.MySelectedChampion.index, PhotonNetwork.PlayerList[0].CustomProperties["champ"]);
+        Assert.Equal(Global.MySelectedChampion.level, PhotonNetwork.PlayerList[0].CustomProperties["level"]);
     }
 
     [Fact]
@@ -143,7 +143,7 @@ public class PvpTests
         me.C.tenacity = 0;
         int bullets = me.GetComponent<Ezreal>().Q_List.FindAll(b => b.activeSelf).Count;
 
-        view.RPC("SendSkill", RpcTarget.All, 0, 0, Vector2.up, false, false, me.transform.position);
+        view.RPC("SendSkill", RpcTarget.All, 0, 0, new Vector2(0, 1), false, false, me.transform.position);
         view.RPC("Stun", RpcTarget.All, 0, 1.5f);
         view.RPC("Root", RpcTarget.All, 0, 2f);
         view.RPC("SendHP", RpcTarget.All, 1, 321, 900, 40, 50);
@@ -165,5 +165,56 @@ public class PvpTests
         Assert.Same(crab.GetComponent<Creatures>(), GameEngine.engine.Creature);
         Assert.Same(other.GetComponent<PhotonView>(), GameEngine.engine.player_network[0]);
         Assert.Equal(other.transform.position.x, other.pvp_pos_x);
+    }
+
+    [Fact]
+    public void OpponentLeavingAfterTheAcceptSearchesAgainWithItsTimerAndTimeout()
+    {
+        PvpModes();
+        Search();
+        PVP_Popup popup = UIManager.uiManager.PVPPopup.GetComponent<PVP_Popup>();
+        Play.Run("call UIManager Matching_PVP", "wait 0.1", "press btn_Accept");
+
+        EZ_PhotonNetwork.ez_network.OnPlayerLeftRoom(new Photon.Realtime.Player());
+        string shown = Play.Run("wait 2", "show");
+        Assert.Contains("PVPPopup/txt_SearchingTimer: 00:02", shown);
+        Assert.True(popup.btn_Cancel.activeSelf);
+
+        Play.Run("call UIManager Matching_PVP");
+        popup.matchingTime = 0.1f;
+        Play.Run("wait 0.2");
+        Assert.False(UIManager.uiManager.MatchingPanel.activeSelf);
+    }
+
+    // The other phone's Leblanc arrives switched on, before WaitPlayer gives her data; the match
+    // then switches her off and on as it starts.
+    [Fact]
+    public void AnOpponentLeblancGetsHerIllusionFromHerDataAndHerDeathEndsTheMatch()
+    {
+        Battle.Start();
+        GameEngine engine = GameEngine.engine;
+        GameEngine.mode = GameEngine.GameMode.PVP;
+        engine.bGameStart = false;
+        GameObject arrived = Object.Instantiate(Resources.Load<GameObject>("Leblanc_1"));
+        arrived.SetActive(true);
+        Play.Run("wait 0.1");
+
+        Player me = Battle.Me, leblanc = arrived.GetComponent<Player>();
+        Battle.Foe.gameObject.SetActive(false);
+        GameEngine.Players[1] = leblanc;
+        leblanc.C = Global.SetAI(1, 1000);
+        leblanc.enemy = me;
+        leblanc.Player_Index = 1;
+        me.enemy = leblanc;
+        engine.player_network[0] = me.GetComponent<PhotonView>();
+        engine.player_network[1] = arrived.GetComponent<PhotonView>();
+        engine.bGameStart = true;
+        arrived.SetActive(false);
+        arrived.SetActive(true);
+        Assert.NotNull(leblanc.GetComponent<Leblanc>().MirrorPassive);
+
+        Battle.Kill(leblanc);
+        Assert.True(engine.bGameOver);
+        Assert.True(Battle.Active("Reward_Panel"));
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Text.Json;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -60,6 +62,29 @@ public class RewardTests
         int listed = Regex.Matches(shown, @"/txt_Card: (\d+)/").Sum(m => int.Parse(m.Groups[1].Value));
         Assert.Equal(15, listed);                            // tier 2: three items, five cards each
         Assert.Equal(15, ItemCards());
+    }
+
+    // A save written 2 h ago, and 2 h in the background: an hour's box, shop list and RP wait are over.
+    [Fact]
+    public void WaitsRunOnWhileTheGameIsClosedOrInTheBackground()
+    {
+        LobbyWithBox(1, 1, TimeSpan.FromHours(1));
+        PlayerData d = Global.pData;
+        d.ShopList[0].bSoldout = true;
+        d.refreshShopList = d.rpCooltime = TimeSpan.FromHours(1).Ticks;
+        d.savedTime = DateTime.UtcNow.AddHours(-2).Ticks;
+        File.WriteAllText(Path.Combine(Play.Dir, "PlayerData.json"), JsonSerializer.Serialize(d, new JsonSerializerOptions { IncludeFields = true }));
+        Play.Boot(Play.Dir);
+        d = Global.pData;
+        Assert.Contains("RewardBox_2/OpenText: " + S(16), Play.Run("show"));
+        Assert.False(d.ShopList[0].bSoldout);
+        Assert.InRange(d.refreshShopList, TimeSpan.FromMinutes(29).Ticks, TimeSpan.FromMinutes(30).Ticks);
+        Assert.Equal(0, d.rpCooltime);
+
+        d.boxSlot[2] = new PlayerData.BoxSlot { bEmpty = false, tier = 1, remainTime = TimeSpan.FromHours(1).Ticks };
+        Play.Run("pause");
+        d.savedTime -= TimeSpan.FromHours(2).Ticks;
+        Assert.Contains("RewardBox_3/OpenText: " + S(16), Play.Run("resume", "wait 0.1", "show"));
     }
 
     [Theory]
@@ -300,7 +325,7 @@ public class RewardTests
         Assert.False(UIManager.uiManager.Popup_Farming.activeSelf);
         Assert.False(UIManager.uiManager.farming_Check.activeSelf);
         Assert.Equal(Global.pData.ai_rating, Global.pData.AI.rating);
-        Assert.Equal("False", PlayerPrefs.GetString("Farming"));
+        Assert.Equal("False", PlayerPrefs.GetString("Farming", ""));
     }
 
     [Fact]

@@ -35,14 +35,11 @@ public class IronSource
         return true;
     }
 
-    /// <summary>Plays a rewarded video to its end: opened, started, ended, rewarded, closed.</summary>
+    /// <summary>Plays a rewarded video to its end: rewarded, then closed.</summary>
     public void showRewardedVideo()
     {
         Log("showRewardedVideo: watched to the end");
-        IronSourceEvents.RaiseRewardedVideoOpened();
-        IronSourceEvents.RaiseRewardedVideoStarted();
-        IronSourceEvents.RaiseRewardedVideoEnded();
-        IronSourceEvents.RaiseRewardedVideoRewarded(new IronSourcePlacement("DefaultRewardedVideo", "Virtual Item", 1));
+        IronSourceEvents.RaiseRewardedVideoRewarded(new IronSourcePlacement());
         IronSourceEvents.RaiseRewardedVideoClosed();
     }
 
@@ -96,13 +93,11 @@ public class IronSource
     public void showOfferwall()
     {
         Log("showOfferwall: not available");
-        IronSourceEvents.RaiseOfferwallShowFailed(new IronSourceError(509, "Offerwall is not available"));
     }
 
     public void getOfferwallCredits()
     {
         Log("getOfferwallCredits: no offerwall");
-        IronSourceEvents.RaiseGetOfferwallCreditsFailed(new IronSourceError(509, "Offerwall is not available"));
     }
 
     static void Log(string line)

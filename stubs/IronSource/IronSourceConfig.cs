@@ -1,9 +1,7 @@
-// Stand-in for the IronSource ads SDK's IronSourceConfig: SDK settings; held, with no effect here.
+// Stand-in for the IronSource ads SDK's IronSourceConfig: SDK settings, with no effect here.
 public class IronSourceConfig
 {
     static readonly IronSourceConfig instance = new IronSourceConfig();
-
-    internal bool ClientSideCallbacks { get; private set; }
 
     public static IronSourceConfig Instance
     {
@@ -12,6 +10,5 @@ public class IronSourceConfig
 
     public void setClientSideCallbacks(bool status)
     {
-        ClientSideCallbacks = status;
     }
 }

@@ -5,8 +5,8 @@ using System.Collections.Generic;
 
 public static class IronSourceEvents
 {
-    // Availability changes and the offerwall's opened/credited events never happen here (no network,
-    // no offerwall), so those events are never raised.
+    // Only a rewarded video's rewarded and closed events and an interstitial's closed event are raised;
+    // the others have handlers that do nothing, or never happen here (no network, no offerwall).
 #pragma warning disable 0067
     public static event Action onRewardedVideoAdOpenedEvent;
     public static event Action onRewardedVideoAdClosedEvent;
@@ -25,12 +25,7 @@ public static class IronSourceEvents
     public static event Action onInterstitialAdClosedEvent;
 #pragma warning restore 0067
 
-    internal static void RaiseRewardedVideoOpened() { if (onRewardedVideoAdOpenedEvent != null) onRewardedVideoAdOpenedEvent(); }
-    internal static void RaiseRewardedVideoStarted() { if (onRewardedVideoAdStartedEvent != null) onRewardedVideoAdStartedEvent(); }
-    internal static void RaiseRewardedVideoEnded() { if (onRewardedVideoAdEndedEvent != null) onRewardedVideoAdEndedEvent(); }
     internal static void RaiseRewardedVideoRewarded(IronSourcePlacement placement) { if (onRewardedVideoAdRewardedEvent != null) onRewardedVideoAdRewardedEvent(placement); }
     internal static void RaiseRewardedVideoClosed() { if (onRewardedVideoAdClosedEvent != null) onRewardedVideoAdClosedEvent(); }
-    internal static void RaiseOfferwallShowFailed(IronSourceError error) { if (onOfferwallShowFailedEvent != null) onOfferwallShowFailedEvent(error); }
-    internal static void RaiseGetOfferwallCreditsFailed(IronSourceError error) { if (onGetOfferwallCreditsFailedEvent != null) onGetOfferwallCreditsFailedEvent(error); }
     internal static void RaiseInterstitialClosed() { if (onInterstitialAdClosedEvent != null) onInterstitialAdClosedEvent(); }
 }

@@ -25,10 +25,8 @@ namespace Photon.Pun
         public static string GameVersion { get; set; }
 
         public static bool IsConnected { get { return connected; } }
-        public static bool InRoom { get { return room != null; } }
         public static bool IsMasterClient { get { return room != null && localPlayer.IsMasterClient; } }
         public static Room CurrentRoom { get { return room; } }
-        public static Realtime.Player LocalPlayer { get { return localPlayer; } }
 
         /// <summary>Players online: this client only, once connected.</summary>
         public static int CountOfPlayers { get { return connected ? 1 : 0; } }

@@ -34,7 +34,7 @@ namespace Photon.Pun
         {
             if (parameters == null)
                 parameters = new object[0];
-            bool local = target != RpcTarget.Others && target != RpcTarget.OthersBuffered;
+            bool local = target != RpcTarget.Others;
             Console.WriteLine("[photon] RPC " + methodName + " view " + viewID + " to " + target
                 + (local ? "" : " (no other client: not run)"));
             if (!local)

@@ -5,7 +5,6 @@ namespace Photon.Pun
     {
         All,
         Others,
-        OthersBuffered,
         AllBufferedViaServer
     }
 }

@@ -58,7 +58,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
         public static int GetInt(string key, int defaultValue) { object v = Get(key); return v is int ? (int)v : defaultValue; }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { object v = Get(key); return v is string ? (string)v : defaultValue; }
         public static bool HasKey(string key) { return Get(key) != null; }
 
@@ -196,16 +195,7 @@ namespace UnityEngine
         }
     }
 
-    public class AudioClip : Object
-    {
-        /// <summary>An empty clip with that name.</summary>
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-        {
-            AudioClip clip = new AudioClip();
-            clip.name = name;
-            return clip;
-        }
-    }
+    public class AudioClip : Object { }
 
     /// <summary>Nothing is played; PlayOneShot does nothing.</summary>
     public class AudioSource : Behaviour
