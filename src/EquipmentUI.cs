@@ -349,6 +349,7 @@ public class EquipmentUI : MonoBehaviour {
 		Global.SetMyChampion ();
 		UIManager.uiManager.c_info.champ = Global.MyChampion;
 		UIManager.uiManager.c_info.CheckChampionStatus ();
+		SetSelectedItemInfo ();
 	}
 
 	public bool CheckFullItemSlot()

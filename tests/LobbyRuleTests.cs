@@ -45,6 +45,20 @@ public class LobbyRuleTests
     }
 
     [Fact]
+    public void UpgradeIsRefusedWhenEquippingLeavesTooLittleIP()
+    {
+        Play.Boot();
+        Global.pData.ip = 400;
+        Global.pData.Items_AD[0].currentCard = 4;
+        Play.Run("press btn_Inventory", "wait 0.1", "press 0_01", "press btn_Equip");
+
+        string shown = Play.Run("press btn_ItemUpgrade", "show");
+        Assert.Contains("Top/txt_IP: 50", shown);
+        Assert.Contains("itemInfo/txt_ItemLevel: Lv.1", shown);
+        Assert.Equal(1, Global.pData.Items_AD[0].level);
+    }
+
+    [Fact]
     public void UnequipRefundsTheItemOfThatSlotAndAnEmptySlotOpensTheInventory()
     {
         Play.Boot();
