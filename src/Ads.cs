@@ -114,6 +114,7 @@ public class Ads : MonoBehaviour
         IronSourceEvents.onOfferwallAdCreditedEvent += OfferwallAdCreditedEvent;
         IronSourceEvents.onGetOfferwallCreditsFailedEvent += GetOfferwallCreditsFailedEvent;
         IronSourceEvents.onOfferwallAvailableEvent += OfferwallAvailableEvent;
+        IronSourceEvents.onOfferwallClosedEvent += OfferwallClosedEvent;
         GetOfferWallReward();
     }
 

@@ -28,7 +28,8 @@ public class Champion_Info : MonoBehaviour {
         // Assumes CheckNeedEXP is not zero; the gauge fill is the current exp divided by the exp
         // needed.
         exp_guage.fillAmount = (float)Global.MySelectedChampion.exp / (float)Global.MySelectedChampion.CheckNeedEXP();
-        // Gauges are scaled against fixed maximums: 150 hp and 20 range fill them completely.
+        // Gauges are scaled against fixed maximums: 34 attack, 150 hp and 20 range fill them completely.
+        attack_guage.fillAmount = Global.Champion_Base[index].ad / maxAttack;
         hp_guage.fillAmount = Global.Champion_Base[index].hp / maxHP;
         range_guage.fillAmount = Global.Champion_Base[index].range / 20f;
     }

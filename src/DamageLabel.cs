@@ -56,7 +56,11 @@ public class DamageLabel : MonoBehaviour {
             text.text = "+" + Status;
             text.color = new Color(255 / 255f, 230 / 255f, 0 / 255f);
             text.applyGradient = false;
-            transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+            if (Type == 0) {
+                transform.localScale = new Vector3(1.5f, 1.5f, 1.5f);
+            } else if (Type == 1) {
+                transform.localScale = new Vector3(-1.5f, -1.5f, 1.5f);
+            }
             transform.position = new Vector3(transform.position.x, transform.position.y + 1, transform.position.z);
         } else if (bHeal) {                     // 힐
             text.text = "+" + Status;

@@ -20,8 +20,8 @@ public class EffectController : MonoBehaviour {
     }
 
     IEnumerator DisableObject(float time) {
-        // The wait uses scaled time and is also multiplied by timeScale.
-        yield return new WaitForSeconds(time * Time.timeScale);
+        // The wait uses scaled time, so a paused game holds the effect.
+        yield return new WaitForSeconds(time);
         if (bDestroy) {
             Destroy(gameObject);
         }else if(this.gameObject.activeInHierarchy){

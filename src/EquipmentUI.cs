@@ -210,7 +210,7 @@ public class EquipmentUI : MonoBehaviour {
 		int index = 0;
 		for (int i = 0; i < listItem.Count; i++) {
 			if (listItem [i].item.level == 0) {
-				listItem [i].gameObject.name = "1_" + index;
+				listItem [i].gameObject.name = "1_" + index.ToString ("00");
 				index++;
 			}	
 		}

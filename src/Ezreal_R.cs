@@ -12,6 +12,7 @@ public class Ezreal_R : Bullet
     void OnEnable()
     {
 		transform.rotation = Quaternion.Euler(0, 0, angle - 90);
+        nHit = 0;
         StartCoroutine(InActive());
     }
 
@@ -51,7 +52,7 @@ public class Ezreal_R : Bullet
                 }
                 p.AP_Item_Passive(_p);
             }
-            // Shield breaks count as hits too. nHit is never reset in the code shown.
+            // Shield breaks count as hits too. nHit starts again at zero on each cast.
             nHit++;
         }
     }

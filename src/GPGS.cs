@@ -32,8 +32,8 @@ public class GPGS : MonoBehaviour
     /// </summary>
     public bool isProcessing { get; private set; }
     /// <summary>
-    /// Holds the string to write during a save and the decoded result after a load, so a save
-    /// between two loads changes what the next load reports.
+    /// Holds the string to write during a save and the decoded result after a load; a load clears
+    /// it first, so it stays null when the load fails.
     /// </summary>
     public string loadedData { get; private set; }
 
@@ -219,8 +219,7 @@ public class GPGS : MonoBehaviour
     #region 클라우드 데이터 로드
     void ProcessCloudData(byte[] cloudData)
     {
-        // A null result ends the load here, but the caller's action still runs, with the previous
-        // loadedData.
+        // A null result ends the load here; loadedData stays null, so the caller's action is not run.
         if (cloudData == null)
         {
             Global.SetNoticeAlarm(Global.Strings[28].text);
@@ -250,6 +249,7 @@ public class GPGS : MonoBehaviour
     IEnumerator LoadFromCloudRoutin(System.Action<string> loadAction)
     {
         isProcessing = true;
+        loadedData = null;
         Debug.Log("Loading game progress from the cloud.");
 
         ((PlayGamesPlatform)Social.Active).SavedGame.OpenWithAutomaticConflictResolution(m_saveFileName, DataSource.ReadCacheOrNetwork
@@ -262,9 +262,11 @@ public class GPGS : MonoBehaviour
             yield return null;
         }
 
-        // On a failed open the flag is never cleared, so this line is not reached and the action
-        // is not called.
-        loadAction(loadedData);
+        // Only a read that succeeded sets loadedData; a failure has shown its notice already.
+        if (loadedData != null)
+        {
+            loadAction(loadedData);
+        }
     }
     #endregion
 
@@ -298,17 +300,15 @@ public class GPGS : MonoBehaviour
             var update = new SavedGameMetadataUpdate.Builder().Build();
 
             ((PlayGamesPlatform)Social.Active).SavedGame.CommitUpdate(metaData, update, _dataByte, OnGameSave);
-            // The success notice is shown once the commit is issued, before OnGameSave has
-            // reported the commit's outcome.
+            // OnGameSave shows the notice once the commit has reported its outcome.
             Debug.Log("SaveData : " + loadedData);
-            Global.SetNoticeAlarm(Global.Strings[30].text);
-            UIManager.uiManager.Loading.SetActive(false);
         }
         else
         {
             Global.SetNoticeAlarm(Global.Strings[31].text);
             UIManager.uiManager.Loading.SetActive(false);
             Debug.LogWarning("Error opening Saved Game" + status);
+            isProcessing = false;
         }
     }
 
@@ -323,6 +323,7 @@ public class GPGS : MonoBehaviour
             Global.SetNoticeAlarm(Global.Strings[36].text);
             UIManager.uiManager.Loading.SetActive(false);
             Debug.LogWarning("Error opening Saved Game" + status);
+            isProcessing = false;
         }
     }
 
@@ -350,6 +351,11 @@ public class GPGS : MonoBehaviour
             Global.SetNoticeAlarm(Global.Strings[31].text);
             UIManager.uiManager.Loading.SetActive(false);
             Debug.LogWarning("Error Saving" + status);
+        }
+        else
+        {
+            Global.SetNoticeAlarm(Global.Strings[30].text);
+            UIManager.uiManager.Loading.SetActive(false);
         }
         isProcessing = false;
     }

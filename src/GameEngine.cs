@@ -158,7 +158,7 @@ public class GameEngine : MonoBehaviour
 
     public void DisablePanel()
     {
-        pvp_loadPanel.SetActive(true);
+        pvp_loadPanel.SetActive(false);
     }
 
 

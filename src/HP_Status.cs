@@ -54,12 +54,11 @@ public class HP_Status : MonoBehaviour
         if (HP_Gauge.fillAmount != HP_Guage_Late.fillAmount)
         {
             // StartCoroutine on an inactive object is not possible in Unity, so the trailing bar
-            // stays unchanged until the next update.
-            if(!gameObject.activeInHierarchy)
+            // stays unchanged until the next update; the HP is still sent below.
+            if(gameObject.activeInHierarchy)
             {
-                return;
+                StartCoroutine(HP_GuageAnimation());
             }
-            StartCoroutine(HP_GuageAnimation());
         }
 
         // bRPC is true when the values arrived over the network, which stops them from being sent

@@ -286,7 +286,7 @@ public class Kennen : Player
             else
                 W_Distance.SetActive(false);
 
-            for (int i = 0; i < StackTargets.Count; i++)
+            for (int i = StackTargets.Count - 1; i >= 0; i--)
             {
                 // Counts each mark timer down by frame time. At zero, the enemy's stack is cleared
                 // and its display refreshed before the entry is dropped.

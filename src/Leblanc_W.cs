@@ -55,6 +55,7 @@ public class Leblanc_W : Bullet
 		// two points.
 		if(chain.positionCount == 0)
 		{
+			chain.positionCount = 2;
 			chain.SetPositions(new Vector3[] { p.transform.position, transform.position});
 		}
 
@@ -217,7 +218,9 @@ public class Leblanc_W : Bullet
 					// A dead target releases the tether early.
 					if (e.bDead)
 					{
+						sound.enabled = false;
 						InActive(e);
+						yield break;
 					}
 
 					secondAttack -= Time.deltaTime;
@@ -263,13 +266,13 @@ public class Leblanc_W : Bullet
 						{
 							if (e.isCopySkill)
 							{
-								e.Damaged(player.second_skillDamage[3], Global.Skill_Data[player.C.index][(int)Skill.Type.Q].AttackType, false, player, false, false);
+								e.Damaged(player.second_skillDamage[3], Global.Skill_Data[player.C.index][(int)Skill.Type.R].AttackType, false, player, false, false);
 
 								e.HitEffect(ObjectPool.Pool(e.Leblanc_Q_Hit_R_Pool, Global.Leblanc_Q_Hit_R, false), e.Lelanc_Q_Effect.transform.position);
 							}
 							else
 							{
-								e.Damaged(player.second_skillDamage[0], Global.Skill_Data[player.C.index][(int)Skill.Type.R].AttackType, false, player, false, false);
+								e.Damaged(player.second_skillDamage[0], Global.Skill_Data[player.C.index][(int)Skill.Type.Q].AttackType, false, player, false, false);
 
 								e.HitEffect(ObjectPool.Pool(e.Leblanc_Q_Hit_Pool, Global.Leblanc_Q_Hit, false), e.Lelanc_Q_Effect.transform.position);
 							}

@@ -25,8 +25,9 @@ public class Lucian : Player {
     }
 
     /// <summary>
-    /// Keys are read only for player index 0 with keyboard emulation on; holding a key calls the
-    /// skill every physics step, so the cooldown checks inside each skill stop repeat casts.
+    /// Keys are read only for player index 0 with keyboard emulation on; holding Q, W or E calls the
+    /// skill every physics step, so the cooldown checks inside each skill stop repeat casts. R
+    /// toggles, so it is read only on the step its key goes down.
     /// </summary>
     void FixedUpdate() {
         // 플레이어가 내 캐릭터면서 키보드사용이 가능한 경우에만 키보드 입력받음.
@@ -40,7 +41,7 @@ public class Lucian : Player {
             if (Input.GetKey(KeyCode.E)) {
                 E();
             }
-            if (Input.GetKey(KeyCode.R)) {
+            if (Input.GetKeyDown(KeyCode.R)) {
                 R();
             }
         }
@@ -330,11 +331,12 @@ public class Lucian : Player {
         }
     }
     /// <summary>
-    /// Toggles the ultimate: the first call starts firing, the next call clears bUltimating, and
-    /// that ends the firing loop on its next check.
+    /// Toggles the ultimate: a call with a direction starts firing, a cancel (no direction) clears
+    /// bUltimating, and that ends the firing loop on its next check. A remote copy, which never
+    /// fires and so never clears bUltimating itself, reads the owner's next start as a start.
     /// </summary>
     public void R(Vector2 dir, bool bCrit, Vector3 startPos) {
-        if (!bUltimating) {
+        if (!bUltimating || !dir.Equals(Vector2.zero)) {
             bUltimating = true;
             ChargingItem(true);
             bUsingSkill = true;

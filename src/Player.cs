@@ -1137,12 +1137,12 @@ public class Player : MonoBehaviourPunCallbacks
             }
 
             // The Seraph shield is separate from the lifeline rule and fires once per match, sized
-            // as a share of MaxHP. seraph_remainTime is not set here, so it keeps whatever value
-            // it had before.
+            // as a share of MaxHP, for 3 seconds as Sterak's.
             if (bEquipItem[(int)Global.ItemType.MagicAttack][21] && !bUse_AngelStaffShield)
             {
                 bUse_AngelStaffShield = true;
                 nSeraphAngel_Shield_Current = Mathf.CeilToInt(MaxHP * Global.Item_Data[1][21].special_stat * shieldUp);
+                seraph_remainTime = 3f;
                 if (this.gameObject.activeInHierarchy)
                 {
                     StartCoroutine(AngelShield());
@@ -1205,8 +1205,8 @@ public class Player : MonoBehaviourPunCallbacks
     }
     IEnumerator Sterak()
     {
-        // The Sterak visual grows the model by 30% for 8 seconds and then resets scale to one.
-        // That reset drops any facing flip done through localScale in between.
+        // The Sterak visual grows the model by 30% for 8 seconds and then shrinks it back, keeping
+        // any facing flip done through localScale in between.
         transform.localScale *= 1.3f;
         float prevTenacity = C.tenacity;
         // Tenacity is multiplied on the shared Champion data and set back after 8 seconds. Any
@@ -1214,7 +1214,7 @@ public class Player : MonoBehaviourPunCallbacks
         C.tenacity *= 1.3f;
         yield return new WaitForSeconds(8);
         C.tenacity = prevTenacity;
-        transform.localScale = Vector3.one;
+        transform.localScale /= 1.3f;
     }
 
     IEnumerator DoranShield()
@@ -1223,9 +1223,8 @@ public class Player : MonoBehaviourPunCallbacks
         {
             if (doranTime > 0)
             {
-                // Doran healing reads Item_Data[1][21], the same entry the Seraph shield uses,
-                // divided into tenths.
-                int heal = Mathf.CeilToInt(Global.Item_Data[1][21].special_stat * healUp / 10);
+                // Doran healing reads the Doran's Shield entry, divided into tenths.
+                int heal = Mathf.CeilToInt(Global.Item_Data[2][0].special_stat * healUp / 10);
                 doranTime--;
                 Heal(heal);
                 yield return new WaitForSeconds(1f);
@@ -2295,8 +2294,9 @@ public class Player : MonoBehaviourPunCallbacks
     }
     public void AI_Aim()
     {
-        // Needs QueueStack samples in playerPos. x and y build up across calls because they are
-        // never reset.
+        // Needs QueueStack samples in playerPos. x and y start again at zero on each call.
+        x = 0;
+        y = 0;
         for (int i = QueueStack - 1; i > 0; i--)
         {
             x += playerPos[i].x - playerPos[i - 1].x;
@@ -3521,6 +3521,7 @@ public class Player : MonoBehaviourPunCallbacks
             steal = 1;
         }
         int healFromDamage = (int)(dmg * steal);
+        int prevHP = CurrentHP;
         Heal(healFromDamage);
 
         // The blood shield takes only healing that would overflow MaxHP, recomputed with deadly
@@ -3535,9 +3536,9 @@ public class Player : MonoBehaviourPunCallbacks
 
             int shield = Mathf.CeilToInt(fBloodShieldStat * shieldUp);
 
-            if (CurrentHP + healFromDamage > MaxHP)
+            if (prevHP + healFromDamage > MaxHP)
             {
-                int over = CurrentHP + healFromDamage - MaxHP;
+                int over = prevHP + healFromDamage - MaxHP;
                 nBloodShield += over;
                 if (nBloodShield > shield)
                 {

@@ -399,8 +399,8 @@ public class UIManager : MonoBehaviour
 
         Global.CloseAllPopup();
 
-        CloseSelectGameMode();
         Close_PVP_SelectMode();
+        CloseSelectGameMode();
         ResetCamera();
     }
 
@@ -439,8 +439,8 @@ public class UIManager : MonoBehaviour
     {
         // The mode panels are closed first so they do not stay over the list. bOpenCharacterList
         // makes Update move the camera toward the list.
-        CloseSelectGameMode();
         Close_PVP_SelectMode();
+        CloseSelectGameMode();
 
         bOpenCharacterList = true;
         CharacterScroll.enabled = true;

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Photon.Pun;
 using UnityEngine;
 using Xunit;
@@ -166,11 +167,7 @@ public class BattleRuleTests
     {
         Battle.Start(0, 2);
         Battle.Foe.StopAllCoroutines();
-        PhotonNetwork.ConnectUsingSettings();
-        PhotonNetwork.CreateRoom("t");
-        GameEngine.engine.player_network[0] = Battle.Me.GetComponent<PhotonView>();
-        GameEngine.engine.player_network[1] = Battle.Foe.GetComponent<PhotonView>();
-        GameEngine.mode = GameEngine.GameMode.PVP;
+        AsPvpMaster();
         try
         {
             Battle.Me.CurrentHP = mine;
@@ -185,5 +182,66 @@ public class BattleRuleTests
         {
             GameEngine.mode = GameEngine.GameMode.Solo;
         }
+    }
+
+    // A room's master with both views set, as a PvP match has them.
+    static void AsPvpMaster()
+    {
+        PhotonNetwork.ConnectUsingSettings();
+        PhotonNetwork.CreateRoom("t");
+        GameEngine.engine.player_network[0] = Battle.Me.GetComponent<PhotonView>();
+        GameEngine.engine.player_network[1] = Battle.Foe.GetComponent<PhotonView>();
+        GameEngine.mode = GameEngine.GameMode.PVP;
+    }
+
+    // The master sends each HP change to the other phone, also while the HP bar is hidden; the
+    // loading panel hides when its fade ends.
+    [Fact]
+    public void APvpMasterSendsHpFromAHiddenBarAndHidesTheLoadingPanel()
+    {
+        Battle.Start();
+        AsPvpMaster();
+        try
+        {
+            Battle.Foe.HP_Bar.gameObject.SetActive(false);
+            Assert.Contains("[photon] RPC SendHP", Play.Capture(() => Battle.Foe.Damaged(100, 2, false, Battle.Me)));
+            GameEngine.engine.pvp_loadPanel.SetActive(true);
+            Play.Run("call GameEngine DisablePanel");
+            Assert.False(GameEngine.engine.pvp_loadPanel.activeSelf);
+        }
+        finally
+        {
+            GameEngine.mode = GameEngine.GameMode.Solo;
+        }
+    }
+
+    // Ezreal's ultimate, cast again from the pool, hits as hard as the first time.
+    [Fact]
+    public void EzrealsUltimateHitsAsHardOnEveryCast()
+    {
+        Battle.Start();
+        Battle.Freeze();
+        int[] lost = new int[2];
+        for (int i = 0; i < 2; i++)
+        {
+            Battle.Me.SkillCooltime[3] = 0;
+            int hp = Battle.Foe.CurrentHP;
+            Play.Run("wait 0.1", "press Player_R_Skill", "wait 2.5");
+            lost[i] = hp - Battle.Foe.CurrentHP;
+        }
+        Assert.True(lost[0] > 0);
+        Assert.Equal(lost[0], lost[1]);
+    }
+
+    // Holding Lucian's R key starts one ultimate; it does not cancel and start it again each step.
+    [Fact]
+    public void HoldingLuciansRKeyStartsOneUltimate()
+    {
+        Battle.Start(2);
+        Battle.Freeze();
+        Battle.Me.SkillCooltime[3] = 0;
+        string said = Play.Run("wait 0.1", "key R 0.1");
+        Assert.Single(Regex.Matches(said, "Ult : "));
+        Assert.True(((Lucian)Battle.Me).bUltimating);
     }
 }

@@ -194,18 +194,20 @@ public class BattleTests
         Assert.Contains("txt_hp: " + Battle.Foe.CurrentHP, Play.Run("wait 0.5", "show"));
     }
 
-    // Sterak's Gage on the AI: a hit that would take it under 30 % raises a shield that takes the
-    // hit, shown on the HP bar above the HP.
-    [Fact]
-    public void AnEquippedSteraksGageShieldsALowHpChampionOnItsHpBar()
+    // Sterak's Gage or Seraph's Embrace on the AI: a hit that would take it under 30 % raises a
+    // shield that takes the hit, shown on the HP bar above the HP.
+    [Theory]
+    [InlineData(0, 22)]
+    [InlineData(1, 21)]
+    public void AnEquippedSteraksGageOrSeraphsEmbraceShieldsALowHpChampionOnItsHpBar(int type, int index)
     {
-        Battle.Start(0, 0, Global.Item_Data[0][22]);
+        Battle.Start(0, 0, Global.Item_Data[type][index]);
         Battle.Freeze();
         Player foe = Battle.Foe;
         foe.CurrentHP = (int)(foe.MaxHP * 0.3f) + 5;
         int hp = foe.CurrentHP;
         Play.Run("wait 0.1", "press Player_Q_Skill", "wait 0.3");
-        Assert.True(foe.Shield_Sterak.activeSelf);
+        Assert.True((type == 0 ? foe.Shield_Sterak : foe.Shield_Angel).activeSelf);
         Assert.Equal(hp, foe.CurrentHP);
         Assert.True(foe.HP_Bar.Shield_Gauge.fillAmount > foe.HP_Bar.HP_Gauge.fillAmount);
     }

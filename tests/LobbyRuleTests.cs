@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
 using UnityEngine;
 using Xunit;
 
@@ -181,11 +183,21 @@ public class LobbyRuleTests
         Assert.Contains("Top/txt_IP: 12345", Play.Run("show"));
     }
 
+    // A device whose saved games are off: signed in, but the slot does not open. The failures are
+    // told, and the next load, once saved games are on again, still runs.
     [Fact]
-    public void CloudLoadTellsThePlayerWhenTheCloudIsEmpty()
+    public void CloudLoadTellsThePlayerWhenTheSlotFailsToOpenOrTheCloudIsEmpty()
     {
         Play.Boot();
         Play.Run("press btn_Settings");
+        PlayGamesPlatform.InitializeInstance(new PlayGamesClientConfiguration.Builder().Build());
+        PlayGamesPlatform.Activate();
+        string failed = Play.Run("call GPGS Login", "press btn_Save", "press btn_Load", "wait 0.1", "show");
+        Assert.Contains("txt_notice: " + Global.Strings[31].text, failed);
+        Assert.Contains("txt_notice: " + Global.Strings[36].text, failed);
+        Assert.DoesNotContain(Global.Strings[30].text, failed);
+        Assert.DoesNotContain(Global.Strings[28].text, failed);
+        Play.Run("call GPGS ActiveGPGS", "call GPGS Login");
 
         string shown = Play.Run("press btn_Load", "wait 0.1", "show", "is Popup_LoadRestart");
         Assert.Contains("txt_notice: No data is saved in the cloud.", shown);

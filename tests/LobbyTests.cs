@@ -72,6 +72,7 @@ public class LobbyTests
         Assert.Contains("Popup_ChampInfo: True", info);
         Assert.Contains("Popup_ChampInfo/txt_Name: Ezreal", info);
         Assert.Contains("Popup_ChampInfo/txt_Level: Lv.1", info);
+        Assert.Equal(Global.Champion_Base[0].ad / 34f, UIManager.uiManager.Popup_ChampInfo.GetComponent<Champion_Info>().attack_guage.fillAmount, 3);
     }
 
     [Fact]

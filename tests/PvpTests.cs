@@ -38,6 +38,12 @@ public class PvpTests
         Assert.False(UIManager.uiManager.PVPPopup.activeSelf);
         Assert.False(UIManager.uiManager.PVP_Friend_Room.activeSelf);
         Assert.Equal(0, Global.pData.pvp_key);
+
+        // The champion list closes the PvP modes back to the lobby's rewards.
+        Play.Run("press btn_OpenList");
+        Assert.False(UIManager.uiManager.SelectObjects.activeSelf);
+        Assert.True(UIManager.uiManager.RewardObjects.activeSelf);
+        Assert.True(UIManager.uiManager.btn_OpenSelectMode.enabled);
     }
 
     [Fact]

@@ -21,6 +21,7 @@ public static class IronSourceEvents
     public static event Action<Dictionary<string, object>> onOfferwallAdCreditedEvent;
     public static event Action<IronSourceError> onGetOfferwallCreditsFailedEvent;
     public static event Action<bool> onOfferwallAvailableEvent;
+    public static event Action onOfferwallClosedEvent;
 
     public static event Action onInterstitialAdClosedEvent;
 #pragma warning restore 0067

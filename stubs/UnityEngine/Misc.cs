@@ -222,7 +222,7 @@ namespace UnityEngine
         Vector3[] points = new Vector3[2];
         public float startWidth = 1f, endWidth = 1f;
 
-        public int positionCount { get { return points.Length; } }
+        public int positionCount { get { return points.Length; } set { Array.Resize(ref points, value); } }
         public void SetPosition(int index, Vector3 position)
         {
             if (index < 0 || index >= points.Length) { Debug.LogError("LineRenderer.SetPosition index out of bounds!"); return; }
